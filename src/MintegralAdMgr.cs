@@ -1,0 +1,17 @@
+using EVVANOR;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// AdBase adapter. Create receives the shared ADTYPE-to-AdBase dictionary by ref.
+/// </summary>
+public class MintegralAdMgr : AdBase
+{
+    static MintegralAdMgr Instance;
+    public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
+    {
+    }
+    public override void Init()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; all behaviour comes from PopWindowBase.
+/// </summary>
+public class Pop_MoreGameGP : PopWindowBase
+{
+}

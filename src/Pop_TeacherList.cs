@@ -1,0 +1,11 @@
+using Character;
+using CustomEventSystem;
+using ItemSystem;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public class Pop_TeacherList : PopWindowBase
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members of its own; only MonoBehaviour's inherited behaviour applies.
+/// </summary>
+public class UmengAndroidLifeCycleCallBack : MonoBehaviour
+{
+}

@@ -1,0 +1,18 @@
+#define InnovateAD_Open
+using System.Collections.Generic;
+using UnityEngine;
+using EVVANOR;
+
+/// <summary>
+/// AdBase adapter. Create receives the ADTYPE-to-AdBase dictionary by ref.
+/// </summary>
+public class UnityAdMgr : AdBase
+{
+    static UnityAdMgr Instance;
+    public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
+    {
+    }
+    public override void Init()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using EVVANOR;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// AdBase adapter. Create receives the ADTYPE-to-AdBase dictionary by ref.
+/// </summary>
+public class VIVOAdsMgr : AdBase
+{
+    static VIVOAdsMgr Instance;
+    public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
+    {
+    }
+    public override void Init()
+    {
+    }
+}
