@@ -110,7 +110,6 @@ public class GameManager : MonoBehaviour
         // -- Local Data
         LocalConfigsCtrl.Init();
         LocalDataCtrl.Init();
-        GameDataManager.Init();
         // --
         Character.CharacterCtrl.Init();
         HangupGame.ClassroomAbilityCtrl.Init();

@@ -142,7 +142,7 @@ public class GameView_HangUp : GameViewBase
     }
     void UpdateClassmates()
     {
-        List<ClassmateData> studentDatas = Singleton<GameDataManager>.Instance._PlayerData.studentTotal;
+        List<ClassmateData> studentDatas = Singleton<LocalDataCtrl>.Instance._PlayerData.studentTotal;
         for (int i = 0, iMax = _AllClassmateNode.Length; i < iMax; ++i)
         {
             ClassmateData info = null;
@@ -162,7 +162,7 @@ public class GameView_HangUp : GameViewBase
         int count = 0;
 
         Character.OwnCharacterData ownData;
-        foreach (var item in Singleton<GameDataManager>.Instance._PlayState.OwnCharacterState._DicCharacters)
+        foreach (var item in Singleton<LocalDataCtrl>.Instance._PlayState.OwnCharacterState._DicCharacters)
         {
             ownData = item.Value; 
             if (ownData.IsUnlock && ownData.Level > 0)

@@ -10,9 +10,9 @@ public class LocalDataCtrl : BaseCtrl<LocalDataCtrl>
 
 	public Sign.SignDataRecord _SignRecord { get; private set; }
 
-	public VALNORO.RedPoint.RedPointData _RedPointData { get; private set; }
+	public RedPoint.RedPointData _RedPointData { get; private set; }
 
-	public VALNORO.Achieve.AchieveState _AchieveState { get; private set; }
+	public Achieve.AchieveState _AchieveState { get; private set; }
 
 	public AdPlayDatas _AdPlayDatas { get; private set; }
 	public SchoolMaster.SchoolMasterState _SchoolMasterState { get; private set; }
@@ -65,11 +65,11 @@ public class LocalDataCtrl : BaseCtrl<LocalDataCtrl>
 			_SignRecord = data;
 		});
 
-		LocalDataManager.Load<VALNORO.RedPoint.RedPointData>(data =>
+		LocalDataManager.Load<RedPoint.RedPointData>(data =>
 		{
 			_RedPointData = data;
 		});
-		LocalDataManager.Load<VALNORO.Achieve.AchieveState>(data =>
+		LocalDataManager.Load<Achieve.AchieveState>(data =>
 		{
 			_AchieveState = data;
 		});

@@ -1,3 +1,4 @@
+using EVVANOR;
 using NETCore.Encrypt;
 using System;
 using UnityEngine;
@@ -33,7 +34,7 @@ public class LocalDataManager
         var newFileFolderName = EncryptProvider.Md5(typeof(T).Name, MD5Length.L16);
         string localPath = string.Format("{0}/{1}", "Local", newFileFolderName);
         var dir = localPath.Substring(0, localPath.LastIndexOf('/'));
-        FileManager.CreateRelativePath(dir);
+        FileUtils.CreateRelativePath(dir);
         return localPath;
     }
     private static string GetFileBackupPath<T>()
@@ -41,7 +42,7 @@ public class LocalDataManager
         var newFileFolderName = EncryptProvider.Md5(typeof(T).Name + "_BackUp", MD5Length.L16);
         string localPath = string.Format("{0}/{1}", "Local", newFileFolderName);
         var dir = localPath.Substring(0, localPath.LastIndexOf('/'));
-        FileManager.CreateRelativePath(dir);
+        FileUtils.CreateRelativePath(dir);
         return localPath;
     }
 
@@ -55,7 +56,7 @@ public class LocalDataManager
         var className = typeof(T).Name;
         var isLoadFileSucess = true; // Defaule
         var filepath = GetFileLocalPath<T>();
-        var readedJson = FileManager.ReadFile(filepath);
+        var readedJson = FileUtils.ReadFile(filepath);
         var hasLoadBackup = false;
         T result = default;
         var isFirstOpen = false;
@@ -114,7 +115,7 @@ public class LocalDataManager
             return false;
         }
         var jsonEcrypt = Encrypt(jsonDecrypt);
-        return FileManager.WriteFile(GetFileLocalPath<T>(), jsonEcrypt);
+        return FileUtils.WriteFile(GetFileLocalPath<T>(), jsonEcrypt);
     }
 
     /// <summary>
@@ -179,7 +180,7 @@ public class LocalDataManager
 
     private static T LoadBackups<T>()
     {
-        var readFile = FileManager.ReadFile(GetFileBackupPath<T>());
+        var readFile = FileUtils.ReadFile(GetFileBackupPath<T>());
         var decrypted = Decrypt(readFile);
         var classInstance = JsonUtility.FromJson<T>(decrypted);
         return classInstance;
@@ -188,7 +189,7 @@ public class LocalDataManager
     private static bool SaveBackUp<T>(string decrypt)
     {
         var jsonEcrypt = Encrypt(decrypt);
-        return FileManager.WriteFile(GetFileBackupPath<T>(), jsonEcrypt);
+        return FileUtils.WriteFile(GetFileBackupPath<T>(), jsonEcrypt);
     }
 
     /// <summary>

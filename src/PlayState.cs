@@ -1,11 +1,11 @@
 using VALNORO.Data;
 using System;
 using UnityEngine;
-using static Excavate;
-using static SchoolMaster;
-using static ItemSystem;
-using static Teacher;
-using static DailyMission;
+using Excavate;
+using SchoolMaster;
+using ItemSystem;
+using Teacher;
+using DailyMission;
 // 解密相关的玩家数据
 [Serializable]
 public class PlayState : ILocalData
@@ -14,7 +14,7 @@ public class PlayState : ILocalData
     public PlayRiddleStates PlayRiddleStates = new PlayRiddleStates();
     public HangupItemStates HangupItemStates = new HangupItemStates();
     public AnswerGameState AnswerGameState = new AnswerGameState();
-    public LM_WELTAZO.Character.OwnCharacterState OwnCharacterState = new LM_WELTAZO.Character.OwnCharacterState();
+    public Character.OwnCharacterState OwnCharacterState = new Character.OwnCharacterState();
     public DailyMission.DailyMissionState DailyMissionState = new DailyMission.DailyMissionState();
     /// <summary>
     /// 教职工相关数据
@@ -36,7 +36,7 @@ public class PlayState : ILocalData
 		PlayRiddleStates = new PlayRiddleStates();
 		HangupItemStates = new HangupItemStates();
 		AnswerGameState = new AnswerGameState();
-		OwnCharacterState = new LM_WELTAZO.Character.OwnCharacterState();
+		OwnCharacterState = new Character.OwnCharacterState();
 		DailyMissionState = new DailyMissionState();
 		TeacherState = new TeacherState();
 		ExcavateState = new ExcavateState();

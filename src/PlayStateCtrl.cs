@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 
 /// <summary>
-/// Reads and writes level play state: the current riddle lives on GameDataManager and saved
+/// Reads and writes level play state: the current riddle lives on RiddleCtrl and saved
 /// progress on LocalDataCtrl.
 /// </summary>
 public class PlayStateCtrl : BaseCtrl<PlayStateCtrl>
@@ -11,8 +11,8 @@ public class PlayStateCtrl : BaseCtrl<PlayStateCtrl>
     /// </summary>
     public RiddleGameData _CurrentRiddleData
     {
-        get => Singleton<GameDataManager>.Instance._CurrentRiddleData;
-        set => Singleton<GameDataManager>.Instance._CurrentRiddleData = value;
+        get => Singleton<GameView.RiddleCtrl>.Instance._CurrentRiddleData;
+        set => Singleton<GameView.RiddleCtrl>.Instance._CurrentRiddleData = value;
     }
 
     public PlayState _PlayState => Singleton<LocalDataCtrl>.Instance._PlayState;
@@ -61,7 +61,7 @@ public class PlayStateCtrl : BaseCtrl<PlayStateCtrl>
     {
         // Entry is blocked only with no hearts and a never-played level, so a replayed level can
         // be entered at zero hearts.
-        if (Singleton<PlayerDataCtrl>.Instance.HeartPoint < 1 && Singleton<GameDataManager>.Instance._CurrentRiddleData._RiddleLevelState.PlayCount == 0)
+        if (Singleton<PlayerDataCtrl>.Instance.HeartPoint < 1 && Singleton<GameView.RiddleCtrl>.Instance._CurrentRiddleData._RiddleLevelState.PlayCount == 0)
         {
             UIRoot.Instance.ShowMessageCenter("体力不足 无法进入");
             // Opens the shop as not player-initiated, which picks the notice event and the B

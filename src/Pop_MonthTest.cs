@@ -62,7 +62,7 @@ public class Pop_MonthTest : PopWindowBase
             () =>
             {
                 // The multiplier is set before Close so the grant in OnClose uses it.
-                _Creator.SetBonusMult(Singleton<GameDataManager>.Instance._GameConfig.Reward_MonthTestMult);
+                _Creator.SetBonusMult(Singleton<LocalConfigsCtrl>.Instance._GameConfig.Reward_MonthTestMult);
                 EventCentre.Broadcast<AD_MonthTestArgs>(GameEventType.AD_MonthTest, new AD_MonthTestArgs()
                 {
                     isAdBonus = true

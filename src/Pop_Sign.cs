@@ -1,6 +1,4 @@
-using Analytics;
 using Character;
-using CustomEventSystem;
 using Newtonsoft.Json;
 using Sign;
 using System.Collections;

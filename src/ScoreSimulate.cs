@@ -70,7 +70,7 @@ public class ScoreSimulate : IScoreSimulate
 
     void GenerateScore(float[] probability)
     {
-        _totalStudentNumber = Singleton<GameDataManager>.Instance._PlayerData.studentTotal.Count;
+        _totalStudentNumber = Singleton<LocalDataCtrl>.Instance._PlayerData.studentTotal.Count;
 
         int totalGrade = probability.Length;
         _basictBonus = "";

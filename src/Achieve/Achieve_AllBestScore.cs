@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameEventSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Achieve;

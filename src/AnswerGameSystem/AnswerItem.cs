@@ -136,9 +136,9 @@ namespace AnswerGameSystem
 
         void UpdateLockState()
         {
-            int needStudentCount = Singleton<GameDataManager>.Instance._GameConfig.AnswerNeedStudent;
+            int needStudentCount = Singleton<LocalConfigsCtrl>.Instance._GameConfig.AnswerNeedStudent;
             int collectStudentCount =
-                Singleton<GameDataManager>.Instance._PlayerData.studentTotal.Count;
+                Singleton<LocalDataCtrl>.Instance._PlayerData.studentTotal.Count;
             int studentRemain = needStudentCount - collectStudentCount;
             if (studentRemain>0)
             {

@@ -110,12 +110,12 @@ namespace DailyMission
                 }
                 else
                 {
-                    UI.Root.UIRoot.Instance.ShowMessageCenter("任务已经完成");
+                    UIRoot.Instance.ShowMessageCenter("任务已经完成");
                 }
             }
             else
             {
-                UI.Root.UIRoot.Instance.ShowMessageCenter("任务尚未完成");
+                UIRoot.Instance.ShowMessageCenter("任务尚未完成");
             }
         }
 

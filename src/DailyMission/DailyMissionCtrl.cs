@@ -6,7 +6,6 @@ using System.Text;
 using DG.Tweening;
 using Emoji;
 using RedPoint;
-using UI.Root;
 using UnityEngine;
 
 namespace DailyMission
@@ -250,7 +249,7 @@ namespace DailyMission
                      Singleton<PlayerDataCtrl>.Instance.AppendStarPoint(_TempStar);
                      builder.Append($"[{EmojiID.StarPoint}]+{_TempStar}");
                  }
-                 UI.Root.UIRoot.Instance.ShowMessageCenter(builder.ToString());
+                 UIRoot.Instance.ShowMessageCenter(builder.ToString());
              };
 
             // When doubling is allowed, the reward waits until the popup closes and uses its

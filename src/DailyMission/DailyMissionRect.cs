@@ -1,4 +1,3 @@
-using CaldeRex.X3;
 using UnityEngine;
 using UnityEngine.UI;
 

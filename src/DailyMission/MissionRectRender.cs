@@ -1,6 +1,5 @@
 using DG.Tweening;
 using RedPoint;
-using UI.Root;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -111,6 +111,14 @@ namespace EVVANOR
         }
     
         /// <summary>
+        /// Creates the folder, relative to Application.persistentDataPath, if it is missing.
+        /// </summary>
+        public static void CreateRelativePath(string relativePath)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath + "/" + relativePath);
+        }
+
+        /// <summary>
         /// 删除文件
         /// </summary>
         /// <param name="FileName">文件名</param>

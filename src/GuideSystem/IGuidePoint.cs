@@ -4,7 +4,6 @@ using TMPro;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using HangupGame;
 
 namespace GuideSystem

@@ -66,7 +66,7 @@ namespace HangupGame
         }
         public HangupItemState GetItemState(int id)
         {
-            return Singleton<GameDataManager>.Instance._PlayState.HangupItemStates.Get(id);
+            return Singleton<LocalDataCtrl>.Instance._PlayState.HangupItemStates.Get(id);
         }
         /// <summary>
         /// 相关工具道具解锁 基于已招募学员的数量
@@ -83,7 +83,7 @@ namespace HangupGame
 
             int needCount = int.Parse(need);
             // Clamped at zero so having more students than needed still reports 0 remaining.
-            return Math.Max(0, needCount - Singleton<GameDataManager>.Instance._PlayerData.studentTotal.Count);
+            return Math.Max(0, needCount - Singleton<LocalDataCtrl>.Instance._PlayerData.studentTotal.Count);
         }
         
         /// <summary>

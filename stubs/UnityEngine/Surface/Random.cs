@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine's Random: a seeded xorshift128 generator, so runs repeat.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static uint s0, s1, s2, s3;
+
+        static Random()
+        {
+            Seed(0);
+        }
+
+        // Stand-in helper (not Unity API): restarts the sequence, e.g. from EngineLoop.Reset.
+        internal static void Seed(int seed)
+        {
+            s0 = (uint)seed;
+            s1 = s0 * 1812433253u + 1u;
+            s2 = s1 * 1812433253u + 1u;
+            s3 = s2 * 1812433253u + 1u;
+        }
+
+        static uint Next()
+        {
+            uint t = s0 ^ (s0 << 11);
+            s0 = s1;
+            s1 = s2;
+            s2 = s3;
+            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+            return s3;
+        }
+
+        // In [0, 1], both ends included.
+        public static float value
+        {
+            get { return (Next() & 0x7FFFFFu) / 8388607f; }
+        }
+
+        // Both ends included.
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            return minInclusive + (maxInclusive - minInclusive) * value;
+        }
+
+        // The max is excluded; equal bounds give min.
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (minInclusive < maxExclusive)
+            {
+                return (int)(minInclusive + Next() % (uint)(maxExclusive - minInclusive));
+            }
+            if (minInclusive > maxExclusive)
+            {
+                return (int)(minInclusive - Next() % (uint)(minInclusive - maxExclusive));
+            }
+            return minInclusive;
+        }
+    }
+}
