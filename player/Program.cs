@@ -24,7 +24,7 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line);
-            if (!Run(line))
+            if (!Run(line) || EngineLoop.QuitRequested)
             {
                 return 0;
             }

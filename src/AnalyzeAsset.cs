@@ -23,7 +23,7 @@ public class AnalyzeAsset : ScriptableObject
         AnalyzeAsset config = null;
         string aa_path = "";
         string _dirPath = "EVVANOR/" + Tools.GetPlatformName();
-        string _key = EVVANOR.ChannelName;
+        string _key = EVVANOR_Factory.ChannelName;
         // With no channel name nothing is loaded and null is returned.
         if (!string.IsNullOrEmpty(_key))
         {

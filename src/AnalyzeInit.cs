@@ -28,12 +28,12 @@ public class AnalyzeInit
             }
             else
             {
-                Log.w("渠道 [" + EVVANOR.ChannelName + "] ===未设置 [Bugly] 宏定义 跳过加载");
+                Log.w("渠道 [" + EVVANOR_Factory.ChannelName + "] ===未设置 [Bugly] 宏定义 跳过加载");
             }
         }
         else
         {
-            Log.w("渠道 [" + EVVANOR.ChannelName + "] ===AnalyzeAsset 中未发现 [Bugly] ID 跳过加载");
+            Log.w("渠道 [" + EVVANOR_Factory.ChannelName + "] ===AnalyzeAsset 中未发现 [Bugly] ID 跳过加载");
         }
     }
 }

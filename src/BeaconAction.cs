@@ -25,7 +25,7 @@ public class BeaconAction
                 config.Version = Application.version;
                 if (string.IsNullOrEmpty(appID))
                 {
-                    Log.w("渠道 [" + EVVANOR.ChannelName + "] ===未发现 [腾讯灯塔统计] 未配置跳过加载");
+                    Log.w("渠道 [" + EVVANOR_Factory.ChannelName + "] ===未发现 [腾讯灯塔统计] 未配置跳过加载");
                     return;
                 }
                 if (Platform.IsBeacon)
@@ -38,7 +38,7 @@ public class BeaconAction
                 }
                 else
                 {
-                    Log.w("渠道 [" + EVVANOR.ChannelName + "] ===未设置 [腾讯灯塔统计] 宏定义 跳过加载");
+                    Log.w("渠道 [" + EVVANOR_Factory.ChannelName + "] ===未设置 [腾讯灯塔统计] 宏定义 跳过加载");
                 }
             }
         }

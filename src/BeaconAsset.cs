@@ -28,7 +28,7 @@ public class BeaconAsset : ScriptableObject
         // Android loads Resources/EVVANOR/<platform>/<channel>/BeaconAsset; iOS loads
         // Resources/EVVANOR/<platform>/BeaconAsset.
         string unityPath = "EVVANOR/" + Tools.GetPlatformName();
-        var channelName = EVVANOR.ChannelName;
+        var channelName = EVVANOR_Factory.ChannelName;
 
         // An empty channel name skips the load, and the method returns null.
         if (!string.IsNullOrEmpty(channelName))

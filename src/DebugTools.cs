@@ -1,5 +1,4 @@
 using Excavate;
-using GameEventSystem;
 using System;
 using System.Diagnostics;
 using System.Text;

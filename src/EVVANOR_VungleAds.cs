@@ -23,6 +23,7 @@ public class VungleAdMgr : AdBase
 
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<VungleAdMgr>(adType, ref dic);
     }
     /// <summary>
     /// Clears the ready and loading flags so each init starts with no ad loaded.

@@ -24,12 +24,11 @@ public static class ExtendMethod
     }
 
     /// <summary>
-    /// The whole number a config string holds; 0 when it holds none.
+    /// The whole number a config string holds; defaultValue when it holds none.
     /// </summary>
-    public static int ToInt(this string value)
+    public static int ToInt(this string value, int defaultValue = 0)
     {
-        int.TryParse(value, out var result);
-        return result;
+        return int.TryParse(value, out var result) ? result : defaultValue;
     }
 
     /// <summary>

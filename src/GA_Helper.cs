@@ -193,6 +193,8 @@ public class GA_Helper
 //进入关卡：当进入关卡界面后。 
 //解答题目（关卡关键事件点）：成功进入关卡后，通过答题过掉每一个题目都进行一次埋点。
 //退出时点(关卡较长，可能多点)。
+namespace GABeaconFirstGuide_Helper
+{
 public sealed class GABeaconFirstGuide_Helper
 {
     private static GABeaconFirstGuide_Helper m_TracingInstance;
@@ -283,5 +285,6 @@ public sealed class GABeaconFirstGuide_Helper
         // needs a {0} slot.
         GABeaconFirstGuide_Helper.SendBeacon(string.Format("GA_FirstGuide_Event_ClearRiddle_Format1".ToLanguageEnglish(), orderIndex));
     }
+}
 }
 //End 首次引导相关埋点

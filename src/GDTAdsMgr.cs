@@ -92,7 +92,7 @@ public class GDTAdsMgr : MonoBehaviour
 
         if (null != m_Ad)
         {
-            m_Ad.ShowRewardAd(onAdRewarded);
+            m_Ad.ShowRewardAd();
         }
     }
 

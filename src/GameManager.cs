@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowPrivacy()
     {
-        EVVANOR.Instance.ShowPrivacy(null, () =>
+        EVVANOR.EVVANOR_Factory.Instance.ShowPrivacy(null, () =>
         {
             Debug.Log("你同意了用户协议!");
         });
@@ -139,9 +139,9 @@ public class GameManager : MonoBehaviour
         MonoSingleton<GameViewManager>.Instance.Init();
         MonoSingleton<PopWindowManager>.Instance.Init();
 
-        EVVANOR.IsShowSplashAd = MonoSingleton<VersionUpdateManager>.Instance.SimulateSplashProb();
-        EVVANOR.Instance.Init(!IsAppReliable);
-        EVVANOR.InitBugly("BUGLY_APP_ID", "BUGLY_APP_KEY");
+        EVVANOR.EVVANOR_Factory.IsShowSplashAd = MonoSingleton<VersionUpdateManager>.Instance.SimulateSplashProb();
+        EVVANOR.EVVANOR_Factory.Instance.Init(!IsAppReliable);
+        EVVANOR.EVVANOR_Factory.InitBugly("BUGLY_APP_ID", "BUGLY_APP_KEY");
         IAPCtrl.Init();
 
         SoundManager.Instance.Init();
@@ -154,6 +154,7 @@ public class GameManager : MonoBehaviour
         Singleton<RedPoint.RedPointManager>.Instance.Init();
         Singleton<AdPlayManager>.Instance.Init();
         Singleton<ChannelTapTap>.Instance.Init();
+        Singleton<GameStatistics>.Instance.Init();
         // ADD NEW CONTROLER BEFORE THIS COLUMN
 
 

@@ -3,11 +3,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using GameView;
 using GABeaconFirstGuide_Helper;
-using GATalkingData_Helper;
 using AnswerGameSystem;
 using GuideSystem;
-using GuideView;
-using MissionSystem;
 
 
 /// <summary>

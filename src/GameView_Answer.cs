@@ -103,7 +103,7 @@ public class GameView_Answer : GameViewBase
         {
             new AnswerBonus()
             {
-                _Type = AnswerBonusType.Null,
+                _Type = AnswerBonusType.None,
                 _BonusValue = "",
                 _BasicBonusValue = Singleton<LocalConfigsCtrl>.Instance._GameConfig.AnswerBasicBonusOnEnter
             }

@@ -251,7 +251,7 @@ public class GameView_Riddle : GameViewBase
         else
         {
             var needHp = Singleton<RiddleCtrl>.Instance.GetExposeHp();
-            Singleton<PlayerDataCtrl>.Instance.ReleaseHP(needHp);
+            Singleton<PlayerDataCtrl>.Instance.ReleaseHP(needHp, true);
 
             _AnswerError.gameObject.SetActive(true);
             _AnswerError.Play("Flash");

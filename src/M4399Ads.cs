@@ -11,6 +11,7 @@ public class M4399Ads : AdBase
     static M4399Ads Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<M4399Ads>(adType, ref dic);
     }
     public override void Init()
     {

@@ -10,6 +10,7 @@ public class MintegralAdMgr : AdBase
     static MintegralAdMgr Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<MintegralAdMgr>(adType, ref dic);
     }
     public override void Init()
     {

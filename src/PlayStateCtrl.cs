@@ -22,6 +22,10 @@ public class PlayStateCtrl : BaseCtrl<PlayStateCtrl>
 
     }
 
+    protected override void OnGameStart()
+    {
+    }
+
 
     /// <summary>
     /// Replaces the shared current riddle, so a later CanPayForLevel checks this level's play

@@ -66,7 +66,7 @@ public class Pop_AwardByAds_Key : PopWindowBase
     {
         AdPlayManager.Instance.PlayReward(()=>
         {
-            PlayerDataCtrl.Instance.AddKey(_KeyBonus, score: true);
+            PlayerDataCtrl.Instance.AddKey(_KeyBonus, ShowMessage: true);
         },new PlayRewardArgs() { _EventValueID_Format = "GA.1001.EventValue.1020" });
         //奖励的信息直接提示在屏幕上
         this.Close();

@@ -69,7 +69,7 @@ public class Pop_ClassCommittee : PopWindowBase
     public void AddTime()
     {
         //增长时间，
-        int baseTime = LocalConfigsCtrl.Instance._GameConfig.ClassCommitteePatrolTime;
+        float baseTime = LocalConfigsCtrl.Instance._GameConfig.ClassCommitteePatrolTime;
         float addValue;
         Character.CharacterCtrl.Instance.GetCharacterBonus((int)(Character.CharacterAttribute.ClassCommitteeTime), out addValue);
         float _addTimeValue = baseTime + addValue;

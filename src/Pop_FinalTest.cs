@@ -57,7 +57,7 @@ public class Pop_FinalTest : PopWindowBase
         _Countdown.text = "";
         _isCountDown = true;
 
-        int delay = Singleton<LocalConfigsCtrl>.Instance._GameConfig.autoCloseFinalTestSecond;
+        float delay = Singleton<LocalConfigsCtrl>.Instance._GameConfig.autoCloseFinalTestSecond;
         // When the timer fires it calls Close, and OnClose then resets the day counter without
         // granting the bonus.
         MonoSingleton<TimerManager>.Instance.AddTimer(_closeTimerKey, delay, Close);

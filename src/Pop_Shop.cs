@@ -1,7 +1,4 @@
-using Analytics;
 using Character;
-using CustomEventSystem;
-using GameSystem;
 using ItemSystem;
 using UnityEngine;
 using UnityEngine.UI;

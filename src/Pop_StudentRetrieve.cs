@@ -1,4 +1,3 @@
-using Analytics;
 using Sign;
 using UnityEngine;
 using UnityEngine.Events;

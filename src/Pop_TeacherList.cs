@@ -1,5 +1,4 @@
 using Character;
-using CustomEventSystem;
 using ItemSystem;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,3 @@
-using Analytics;
 using Newtonsoft.Json;
 using Sign;
 using Teacher;

@@ -10,6 +10,7 @@ public class TTAdsMgr : AdBase
     static TTAdsMgr Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<TTAdsMgr>(adType, ref dic);
     }
     public override void Init()
     {

@@ -18,14 +18,14 @@ public class TalkingDataInit
 
         if (string.IsNullOrEmpty(appID))
         {
-            Log.w($"渠道 [{EVVANOR.ChannelName}] ===AnalyzeAsset 中未发现 TalkingData 未配置跳过加载");
+            Log.w($"渠道 [{EVVANOR_Factory.ChannelName}] ===AnalyzeAsset 中未发现 TalkingData 未配置跳过加载");
             return;
         }
 
         // Channel resolution order: generic C_Other/C_None fall back to the SDK channel, then a
         // configured TalkingDataChannel overrides, except for C_PoJie.
         var channel = Tools.GetChannelStr();
-        if (channel == "C_Other" || channel == "C_None") channel = EVVANOR.ChannelName; // 统一名称
+        if (channel == "C_Other" || channel == "C_None") channel = EVVANOR_Factory.ChannelName; // 统一名称
         // analyze is non-null here, because an empty appID has already returned.
         if (!string.IsNullOrEmpty(analyze.TalkingDataChannel) && channel != "C_PoJie")
         {
@@ -49,7 +49,7 @@ public class TalkingDataInit
         }
         else
         {
-            Log.w($"渠道 [{EVVANOR.ChannelName}] ===未设置 [TalkingData] 宏定义 跳过加载");
+            Log.w($"渠道 [{EVVANOR_Factory.ChannelName}] ===未设置 [TalkingData] 宏定义 跳过加载");
         }
     }
 }

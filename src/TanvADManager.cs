@@ -1,5 +1,4 @@
 using EVVANOR;
-using Proyecto26;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +7,7 @@ public class TanvADManager : AdBase
     static TanvADManager Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<TanvADManager>(adType, ref dic);
     }
     public override void Init()
     {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using System.Diagnostics;
-using BoardInfo;
 using UnityEngine.Events;
 
 public class UIRoot : MonoBehaviour

@@ -16,7 +16,7 @@ public class UmengInit
 
             if (string.IsNullOrEmpty(appkey))
             {
-                Log.w($"渠道 [{EVVANOR.ChannelName}] ===AnalyzeAsset 中未发现 [友盟] 未配置跳过加载");
+                Log.w($"渠道 [{EVVANOR_Factory.ChannelName}] ===AnalyzeAsset 中未发现 [友盟] 未配置跳过加载");
                 return;
             }
 
@@ -35,7 +35,7 @@ public class UmengInit
             }
             else
             {
-                Log.w($"渠道 [{EVVANOR.ChannelName}] ===未设置 [友盟] 宏定义 跳过加载");
+                Log.w($"渠道 [{EVVANOR_Factory.ChannelName}] ===未设置 [友盟] 宏定义 跳过加载");
             }
         }
     }

@@ -11,6 +11,7 @@ public class UnityAdMgr : AdBase
     static UnityAdMgr Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<UnityAdMgr>(adType, ref dic);
     }
     public override void Init()
     {

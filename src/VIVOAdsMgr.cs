@@ -10,6 +10,7 @@ public class VIVOAdsMgr : AdBase
     static VIVOAdsMgr Instance;
     public static void Create(ADTYPE adType, ref Dictionary<ADTYPE, AdBase> dic)
     {
+        Instance = Register<VIVOAdsMgr>(adType, ref dic);
     }
     public override void Init()
     {

@@ -1,5 +1,3 @@
-using Analytics;
-using CustomEventSystem;
 using DG.Tweening;
 using GameView;
 using HangupGame;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameEventSystem;
 using HangupGame;
 using System;
 using System.Collections;

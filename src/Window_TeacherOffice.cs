@@ -1,6 +1,5 @@
 using Character;
 using Excavate;
-using GameEventSystem;
 using ItemSystem;
 using ItemSystem.Drink;
 using Teacher;

@@ -161,4 +161,67 @@ namespace Character
         }
     }
 
+    /// <summary>
+    /// Row of the character list: the locked, unlock or level-up card, by the character's state.
+    /// Every row redraws on any level-up, since stars spent change what the others can afford.
+    /// </summary>
+    public class CharacterInfoRect : DynamicInfinityItem
+    {
+        public DisplayChildSwitchTool _DiffStyle;
+        public ExceptionalStudentInfoRect_Common _Locked;
+        public ExceptionalStudentInfoRect_Unlocked _Unlocked;
+        public ExceptionalStudentInfoRect_LevelUp _LevelUp;
+        OwnCharacterData _Data;
+
+        void OnEnable()
+        {
+            EventCentre.AddListener<OnCharacterLevelUpArgs>(GameEventType.OnCharacterLevelUp, OnCharacterLevelUp);
+        }
+
+        void OnDisable()
+        {
+            EventCentre.RemoveListener<OnCharacterLevelUpArgs>(GameEventType.OnCharacterLevelUp, OnCharacterLevelUp);
+        }
+
+        protected override void OnRenderer()
+        {
+            base.OnRenderer();
+            _Data = GetData<OwnCharacterData>();
+            UpdateRender();
+        }
+
+        void OnCharacterLevelUp(OnCharacterLevelUpArgs args)
+        {
+            UpdateRender();
+        }
+
+        void UpdateRender()
+        {
+            if (null == _Data)
+            {
+                return;
+            }
+            var config = Singleton<CharacterCtrl>.Instance.FindConfig(_Data.ID);
+            if (null == config)
+            {
+                return;
+            }
+            if (!_Data.IsUnlock)
+            {
+                _DiffStyle.Display(0);
+                _Locked.SetStyle(config);
+                _Locked.HeadIcon.color = new Color(0f, 0f, 0f);
+            }
+            else if (_Data.Level <= 0)
+            {
+                _DiffStyle.Display(1);
+                _Unlocked.SetStyle(config);
+            }
+            else
+            {
+                _DiffStyle.Display(2);
+                _LevelUp.SetStyle(config);
+            }
+        }
+    }
 }

@@ -1,5 +1,3 @@
-using GameEventSystem;
-
 namespace GameNotification
 {
     public abstract class NotificationBase

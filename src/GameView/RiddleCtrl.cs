@@ -33,7 +33,7 @@ namespace GameView {
             if (playS.PlayCount == 0) {
                 // A missing config yields -1, which is then passed to ReleaseHP as is.
                 var hp = GetEnterLvParHp(lv);
-                PlayerDataCtrl.Instance.ReleaseHP(hp);
+                PlayerDataCtrl.Instance.ReleaseHP(hp, true);
             }
 
             playS.PlayCount += 1;

@@ -1,4 +1,3 @@
-using JaldeNex;
 using Character;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using JaldeNex;
 using UnityEngine;
 using UnityEngine.UI;
 

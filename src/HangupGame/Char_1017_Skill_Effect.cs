@@ -1,4 +1,3 @@
-using JaldeNex;
 using System.Linq;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using JaldeNex;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;

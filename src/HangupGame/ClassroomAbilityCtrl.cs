@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using DragonLi.Core;
-using Game.ConfigData;
-using HangupGame.PELSANEX;
 using UnityEngine;
 using Character;
 using Teacher.Professional;
@@ -135,7 +132,7 @@ namespace HangupGame
         public float GetLvUpConsumeReduceMul()
         {
             float ABHangUpLevelUpConsumerReduce;
-            Singleton<CharacterCtrl>.Instance.GetCharacterBonus((int)BonusType.ABHangUpLevelUpConsumerReduce,
+            Singleton<CharacterCtrl>.Instance.GetCharacterBonus((int)CharacterAttribute.ABHangUpLevelUpConsumerReduce,
                 out ABHangUpLevelUpConsumerReduce, 1f);
             // The bonus is a percentage, so 25 gives 1 - 0.25 = 0.75; 100 or more clamps to 0
             // (free), and a negative bonus clamps to 1.

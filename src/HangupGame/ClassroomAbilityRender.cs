@@ -1,4 +1,3 @@
-using JaldeNex;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Character;
-using JaldeNex;
 using UnityEngine;
 
 namespace HangupGame

@@ -1,4 +1,3 @@
-using LuaInterface;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Utility;
 using DG.Tweening;
-using ArtResource;
 
 namespace Teacher.Professional
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Utility;
-using ArtResource;
 
 namespace Teacher.Professional
 {

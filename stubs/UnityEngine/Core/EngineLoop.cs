@@ -113,12 +113,13 @@ namespace UnityEngine
             }
         }
 
-        // The app goes to the background for that long: no frame runs meanwhile. As in Unity, Time.time does
-        // not count the time spent in the background.
+        // The app goes to the background for that long: no frame runs meanwhile. As in Unity, the time counts in
+        // Time.realtimeSinceStartup, not in Time.time.
         public static void Pause(float seconds)
         {
             SendToActive("OnApplicationFocus", false);
             SendToActive("OnApplicationPause", true);
+            Time.realtime += seconds;
             SendToActive("OnApplicationPause", false);
             SendToActive("OnApplicationFocus", true);
         }

@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         internal static double timeExact;
         internal static int frameNumber;
+        internal static double realtime;
         private static float scale = 1f;
         private static float delta;
         private static float unscaledDelta;
@@ -24,6 +25,13 @@ namespace UnityEngine
             get { return unscaledDelta; }
         }
 
+        // Unscaled frame time plus the time spent in the background (EngineLoop.Pause): the clock a
+        // server-time sync measures elapsed time with.
+        public static float realtimeSinceStartup
+        {
+            get { return (float)realtime; }
+        }
+
         public static float timeScale
         {
             get { return scale; }
@@ -34,6 +42,7 @@ namespace UnityEngine
         {
             frameNumber++;
             unscaledDelta = step;
+            realtime += step;
             delta = step * scale;
             timeExact += delta;
         }
@@ -41,6 +50,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeExact = 0;
+            realtime = 0;
             frameNumber = 0;
             scale = 1f;
             delta = 0f;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Data that starts afresh every day.
+/// </summary>
+public interface IDaily
+{
+    void OnPassDay();
+}

@@ -1,0 +1,11 @@
+namespace ItemSystem
+{
+    public enum ItemUseResult
+    {
+        Suc,
+        Fail,
+        NullData,
+        LackForUse,
+        ReleaseFail,
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives an asset once AssetBundleManager.LoadAssetAsync has loaded it.
+/// </summary>
+public delegate void LoadFinishCallBack(UnityEngine.Object asset);

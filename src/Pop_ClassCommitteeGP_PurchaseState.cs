@@ -1,0 +1,6 @@
+public enum Pop_ClassCommitteeGP_PurchaseState
+{
+    NotInit,
+    NotPurchase,
+    Purchased,
+}

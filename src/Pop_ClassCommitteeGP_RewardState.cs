@@ -1,0 +1,7 @@
+public enum Pop_ClassCommitteeGP_RewardState
+{
+    NotInit,
+    FirstOpen,
+    Continue,
+    NoAds,
+}

@@ -1,0 +1,5 @@
+public enum Pop_TimeMachine_ButtonState
+{
+    CD,
+    Active,
+}
