@@ -32,7 +32,7 @@ public class AnswerHelpBox : MonoBehaviour
     public void Show()
     {
         ToggleHelpBoxVisible(true);
-        UIRoot.Instance.ShowHandTipClick(_TipPos.transform.position);
+        UIRoot.Instance.ShowHandTipClick(_TipPos.transform.position, 0);
         _IsOpen = true;
     }
 

@@ -24,6 +24,14 @@ public static class ExtendMethod
     }
 
     /// <summary>
+    /// The Chinese text of a language ID, for analytics values.
+    /// </summary>
+    public static string ToLanguageChinese(this string id)
+    {
+        return Singleton<LanguageManager>.Instance.GetText(id, MultiLanguageType.Chinese);
+    }
+
+    /// <summary>
     /// The whole number a config string holds; defaultValue when it holds none.
     /// </summary>
     public static int ToInt(this string value, int defaultValue = 0)
@@ -37,6 +45,11 @@ public static class ExtendMethod
     public static string Format2IntString(string value, string defaultValue)
     {
         return int.TryParse(value, out var result) ? result.ToString() : defaultValue;
+    }
+
+    public static bool IsNullOrEmpty(this string value)
+    {
+        return string.IsNullOrEmpty(value);
     }
 
     public static TValue TryGetDicValue<TKey, TValue>(this Dictionary<TKey, TValue> dic, TKey key)

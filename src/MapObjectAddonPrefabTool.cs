@@ -1,5 +1,4 @@
 using Excavate;
-using UnityEditor;
 using UnityEngine;
 
 /// <summary>

@@ -126,7 +126,7 @@ public class Pop_AnswerBonus : PopWindowBase
         if (this.learnPointTotal != "0")
         {
             string addValue = BigDecimal.Mul(this.learnPointTotal, mul.ToString(),false);
-            PlayerDataCtrl.Instance.AppendLearnPoint(addValue,addStat: false);
+            PlayerDataCtrl.Instance.AppendLearnPoint(addValue, false);
             AnswerBonusType bonustype = AnswerBonusType.LearnPoint;
             string msg = AnswerGameSystem.AnswerGameCtrl.GetAnswerBonusStr(bonustype, addValue.ToString());
             this.learnPointTotal_Msg = string.Format("[{0}] {1}", bonustype.ToString(), msg);
@@ -135,7 +135,7 @@ public class Pop_AnswerBonus : PopWindowBase
         if (this.fivePointedStar != 0)
         {
             int addValue = this.fivePointedStar * mul;
-            PlayerDataCtrl.Instance.AppendStarPoint(addValue,addStat: false);
+            PlayerDataCtrl.Instance.AppendStarPoint(addValue, false);
             AnswerBonusType bonustype = AnswerBonusType.StarPoint;
             string msg = AnswerGameSystem.AnswerGameCtrl.GetAnswerBonusStr(bonustype, addValue.ToString());
             this.fivePointedStar_Msg = string.Format("[{0}] {1}", bonustype.ToString(), msg);

@@ -107,6 +107,7 @@ public class Pop_LocalNotification : PopWindowBase
 /// </summary>
 public class PopNotificationCloseArgs : GameEventArgs
 {
+    public bool popInitiativeOpen = false;
     public bool popInitiativeClose = false; // 手动关闭 OR 自动关闭
     public bool clickedNotifi = false;      // 是否点击了推送按钮
     public bool notifiIsOpen = false;

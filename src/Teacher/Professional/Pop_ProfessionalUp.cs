@@ -84,7 +84,7 @@ namespace Teacher.Professional
                 var resObj = _NewUnlockItemsIcon[i];
                 resObj.gameObject.SetActive(true);
                 var itemRes = Singleton<Excavate.ExcavateGameCtrl>.Instance.GetResSprite(itemsID[i]);
-                resObj.SetIcon(itemRes);
+                resObj.SetIcon(itemRes, true);
             }
         }
     }
