@@ -68,13 +68,15 @@ public class PopWindowManager : MonoSingleton<PopWindowManager>
 
     /// <summary>
     /// Returns the pop-up at once, so the caller can fill it in; it opens now if no other pop-up
-    /// shows, else when its turn comes, and then onOpen runs. A pop-up that is already open or
-    /// waiting, or that cannot open, is not queued again.
+    /// shows, else when its turn comes, and then onOpen runs. A pop-up that cannot open is not
+    /// queued. Asked for again while it shows or waits: with an onOpen it shows again after, once
+    /// for each; without one the request is already met.
     /// </summary>
     public T OpenWindow<T>(PopWindowName Name, Action<PopWindowBase> onOpen = null) where T : PopWindowBase
     {
         PopWindowBase win = GetOrCreate(Name);
-        if (win.CanOpen() && !win.IsOpen && !_WaitingWindows.Exists(x => x._Pop == win))
+        bool isAsked = (_Handling != null && _Handling._Pop == win) || _WaitingWindows.Exists(x => x._Pop == win);
+        if (win.CanOpen() && (onOpen != null || !isAsked))
         {
             _WaitingWindows.Add(new ProcessWindow { _Pop = win, _OnOpen = onOpen });
             HandleNext();
@@ -108,16 +110,19 @@ public class PopWindowManager : MonoSingleton<PopWindowManager>
     }
 
     /// <summary>
-    /// Called by every pop-up as it closes: it leaves the queue, and if it was the one showing, the
-    /// next one opens.
+    /// Called by every pop-up as it closes: if it was the one showing, the next one opens; else
+    /// closing it takes it out of the queue.
     /// </summary>
     public void OnWindowClosed(PopWindowBase win)
     {
-        _WaitingWindows.RemoveAll(x => x._Pop == win);
         if (_Handling != null && _Handling._Pop == win)
         {
             _Handling = null;
             HandleNext();
+        }
+        else
+        {
+            _WaitingWindows.RemoveAll(x => x._Pop == win);
         }
         UpdateMask();
     }

@@ -160,7 +160,7 @@ namespace Teacher.Professional
             var teacherID = _Slot._ConfigID;
             _Progress.InitGetter(timerGetter, fillGetter);
             _Progress.InitCompleteHandle(growthCompleteChecker, growthCompleteHandle);
-            _Progress.InitSetter(growthTextHandle);
+            _Progress.InitSetter(growthTextHandle, null);
 
 
             float timerGetter()

@@ -25,7 +25,7 @@ namespace Teacher.Professional
         {
             _ProgressBar.InitGetter(timerGetter, fillGetter);
             _ProgressBar.InitCompleteHandle(startPrepareChecker, SetUnprepare);
-            _ProgressBar.InitSetter(growthTextHandle);
+            _ProgressBar.InitSetter(growthTextHandle, null);
 
             float timerGetter()
             {
