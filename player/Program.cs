@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The start: plays Unity's part and no more. It builds the first scene (a GameObject carrying
@@ -11,8 +12,10 @@ public static class Program
 {
     public static int Main()
     {
-        var scene = new GameObject("GameManager");
-        scene.AddComponent<GameManager>();
+        // The scene's one object, as the engine builds a prefab that has no art: GameManager with
+        // the components its fields name.
+        var name = typeof(GameManager).Name;
+        Object.Instantiate(Resources.Load<GameObject>(name)).name = name;
         EngineLoop.Frame();
 
         string line;

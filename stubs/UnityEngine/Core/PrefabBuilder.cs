@@ -274,6 +274,36 @@ namespace UnityEngine
 
         // A component class by name (a MonoBehaviour only, when asked for the prefab's own script); the game's
         // classes before the engine's.
+        private static bool referencesLoaded;
+
+        // The game's scripts may sit in an assembly that nothing has touched yet: load every referenced one once.
+        private static void LoadReferences()
+        {
+            if (referencesLoaded)
+            {
+                return;
+            }
+            referencesLoaded = true;
+            var pending = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            var seen = new HashSet<string>();
+            while (pending.Count > 0)
+            {
+                foreach (AssemblyName reference in pending.Dequeue().GetReferencedAssemblies())
+                {
+                    if (seen.Add(reference.FullName))
+                    {
+                        try
+                        {
+                            pending.Enqueue(Assembly.Load(reference));
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+            }
+        }
+
         private static Type FindType(string name, bool scriptOnly)
         {
             string key = (scriptOnly ? "s:" : "c:") + name;
@@ -281,6 +311,7 @@ namespace UnityEngine
             {
                 return found;
             }
+            LoadReferences();
             Type engineMatch = null;
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
