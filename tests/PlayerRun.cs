@@ -4,6 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
 
 /// <summary>
 /// Runs the start (player/) as a player would: a new process fed with commands, one a line, over
@@ -36,9 +39,10 @@ public sealed class PlayerRun : IDisposable
     }
 
     /// <summary>
-    /// Plays the commands and returns all the start printed.
+    /// Plays the steps and returns all the start printed. A step is a command, or an action that
+    /// runs once the commands before it are done (to start or stop the server meanwhile).
     /// </summary>
-    public string Play(params string[] commands)
+    public string Play(params object[] steps)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
         {
@@ -54,26 +58,54 @@ public sealed class PlayerRun : IDisposable
         {
             info.Environment[pair.Key] = pair.Value;
         }
+        var output = new StringBuilder();
         using (var process = Process.Start(info))
         {
-            var error = process.StandardError.ReadToEndAsync();
-            var output = process.StandardOutput.ReadToEndAsync();
-            foreach (var command in commands)
+            process.OutputDataReceived += (sender, e) => { lock (output) { output.AppendLine(e.Data); } };
+            process.ErrorDataReceived += (sender, e) => { lock (output) { output.AppendLine(e.Data); } };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            var marks = 0;
+            foreach (var step in steps)
             {
-                process.StandardInput.WriteLine(command);
+                if (step is Action action)
+                {
+                    // The echo of a new command shows that every command before it has run.
+                    var mark = "wait 0.00" + ++marks;
+                    process.StandardInput.WriteLine(mark);
+                    var until = DateTime.Now.AddSeconds(60);
+                    while (!Printed(output, "> " + mark) && DateTime.Now < until)
+                    {
+                        Thread.Sleep(20);
+                    }
+                    action();
+                }
+                else
+                {
+                    process.StandardInput.WriteLine(step);
+                }
             }
             process.StandardInput.Close();
             if (!process.WaitForExit(120000))
             {
                 process.Kill(true);
             }
-            return output.Result + error.Result;
+            process.WaitForExit();
+        }
+        return output.ToString();
+    }
+
+    private static bool Printed(StringBuilder output, string text)
+    {
+        lock (output)
+        {
+            return output.ToString().Contains(text);
         }
     }
 
-    private static string AssetsDir()
+    private static string AssetsDir([CallerFilePath] string thisFile = "")
     {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        for (var dir = new DirectoryInfo(Path.GetDirectoryName(thisFile)); dir != null; dir = dir.Parent)
         {
             var assets = Path.Combine(dir.FullName, "Assets");
             if (Directory.Exists(Path.Combine(assets, "StreamingAssets")))
