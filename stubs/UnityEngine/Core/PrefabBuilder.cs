@@ -13,6 +13,7 @@
 //   "fields": {                           // fields of this object's components (the first component having
 //                                         // one), else a public property (e.g. "text" of a Text)
 //     "number": 3, "text": "abc", "data": { ...JsonUtility form... },
+//     "nested": { "target": "Child", "n": 1 },   // a [Serializable] class value: its fields, the same way
 //     "target": "Child/Grandchild",       // a GameObject/Component field: path below this object ("" = itself)
 //     "slots": { "count": 4 },            // an array/list of GameObject/Component: 4 new children slots_0..slots_3
 //     "others": ["A", "B/C"]              // an array/list of GameObject/Component: these paths
@@ -243,6 +244,22 @@ namespace UnityEngine
                     }
                 }
                 return result;
+            }
+            if (value.ValueKind == JsonValueKind.Object && Cloner.IsSerializableClass(ft))
+            {
+                // A [Serializable] class value takes its fields one by one, so the references among them take paths.
+                object nested = current ?? Cloner.New(ft);
+                foreach (JsonProperty p in value.EnumerateObject())
+                {
+                    FieldInfo nf = ft.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (nf == null)
+                    {
+                        Debug.LogError("View of " + g.name + ": no field " + f.Name + "." + p.Name);
+                        continue;
+                    }
+                    nf.SetValue(nested, ViewValue(g, nf, p.Value, nf.GetValue(nested)));
+                }
+                return nested;
             }
             if (JsonUtility.TryRead(value, ft, 0, out object read))
             {
