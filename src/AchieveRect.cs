@@ -93,7 +93,8 @@ public class AchieveRect : DynamicInfinityItem
         }
 
         var curProg = _CurAchieve._AchieveData.CurrentProgress;
-        var fullProg = _CurAchieve._AchieveConfig.MaxProgress;
+        // An achievement without a maximum is done in one step, so it counts to 1.
+        var fullProg = string.IsNullOrEmpty(_CurAchieve._AchieveConfig.MaxProgress) ? "1" : _CurAchieve._AchieveConfig.MaxProgress;
         bool isDone = _CurAchieve._AchieveData.HasDone;
         bool isGetBonus = _CurAchieve._AchieveData.HasGetBonus;
 
@@ -122,8 +123,8 @@ public class AchieveRect : DynamicInfinityItem
         _NameShadow.text = name;
         _Introduce.text = _CurAchieve._AchieveConfig.Introduce;
         _ProgressText.text = pgStr;
-        // Both progress values are strings and must parse as integers, or this throws. For
-        // example, "3" out of "10" gives a fill of 0.3.
+        // Both progress values are strings of integers; for example, "3" out of "10" gives a fill
+        // of 0.3.
         float pgNum = (float)int.Parse(curProg) / int.Parse(fullProg);
         _ProgressFill.fillAmount = pgNum;
         var bonus = Singleton<Achieve.AchieveCtrl>.Instance.GetBonusEmojiString(_CurAchieve._AchieveConfig);

@@ -22,6 +22,7 @@ public class AdPlayManager : Singleton<AdPlayManager>
         if (!AdManager.IsRewardAdReady())
         {
             EventCentre.Broadcast(GameEventType.RewardNotFill, args);
+            UIRoot.Instance.NoAdFill();
             return;
         }
         IsPlayingAD = true;

@@ -9,7 +9,7 @@ using EVVANOR;
 /// </summary>
 public class BeaconAction
 {
-    static AndroidJavaClass Agent = new AndroidJavaClass("com.norvario.qq_beaconaction.BeaconAction");
+    static AndroidJavaClass Agent;
     static bool m_isInit = false;
     public static void Init()
     {
@@ -31,6 +31,7 @@ public class BeaconAction
                 if (Platform.IsBeacon)
                 {
                     string data = JsonUtil.ToJson(config);
+                    Agent = new AndroidJavaClass("com.norvario.qq_beaconaction.BeaconAction");
                     Agent.CallStatic("Init", data);
                     // Set only after the native Init call, so Event does nothing on channels that
                     // skipped Beacon.

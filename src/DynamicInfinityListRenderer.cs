@@ -125,7 +125,8 @@ public class DynamicInfinityListRenderer : MonoBehaviour
             m_Items.Add(item);
         }
 
-        for (int i = 0; i < m_Items.Count; i++)
+        // Last to first, so the entry at the window's start is the one rendered last.
+        for (int i = m_Items.Count - 1; i >= 0; i--)
         {
             var item = m_Items[i];
             int index = first + i;

@@ -967,7 +967,7 @@ public class GameStatistics
         // and order 3 give "12_3".
         GA_Helper.Send_GAEvent("GA_1029_EventID", new List<GA_Helper.GA_Struct>()
         {
-            new GA_Helper.GA_Struct("GA_1028_EventKey", (args.LevelID + "_" + args.Order))
+            new GA_Helper.GA_Struct("GA_1029_EventKey", (args.LevelID + "_" + args.Order))
         });
     }
 

@@ -78,8 +78,10 @@ public class GameView_Excavate : GameViewBase
 
 	IEnumerator ShowResultBonusWhereCanDouble()
 	{
-		bool popClosed = false;
-		MonoSingleton<PopWindowManager>.Instance.OpenWindow<Pop_ExcavateResult_Point> (PopWindowName.Pop_ExcavateResult_Point).onCloseDoOnce.AddListener(()=>{popClosed = true;});
+		var pop = MonoSingleton<PopWindowManager>.Instance.OpenWindow<Pop_ExcavateResult_Point> (PopWindowName.Pop_ExcavateResult_Point);
+		// A game with no points to pay refuses the pop, which then never closes.
+		bool popClosed = !pop.CanOpen ();
+		pop.onCloseDoOnce.AddListener(()=>{popClosed = true;});
 
 		yield return new WaitUntil (() => popClosed);
 	}

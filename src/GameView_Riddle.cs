@@ -146,6 +146,7 @@ public class GameView_Riddle : GameViewBase
     {
         EventCentre.Broadcast(GameEventType.OnCloseRiddleHelpBox_NoArgs);
         helpCloseBtn.onClick.RemoveListener(StartGuideCallBack);
+        help.gameObject.SetActive(false);
         MonoSingleton<GuideManager>.Instance.StartGuide(GuideGroupID.Riddle);
     }
 

@@ -10,11 +10,28 @@ using UnityEngine;
 /// </summary>
 public class IAPManager : Singleton<IAPManager>
 {
+    Action<bool, IAPResult> _OnExtraGameData;
+
     /// <summary>
-    /// Handler for paid orders that a store hands over outside BuyProduct (unfinished orders). The store used here
-    /// answers every purchase inside BuyProduct, so it leaves none.
+    /// Handler for paid orders that the store hands over outside BuyProduct: orders left unfinished, paid while
+    /// the game was not there to grant them. Setting it takes over those the store holds.
     /// </summary>
-    public Action<bool, IAPResult> OnExtraGameData;
+    public Action<bool, IAPResult> OnExtraGameData
+    {
+        get { return _OnExtraGameData; }
+        set
+        {
+            _OnExtraGameData = value;
+            StoreService.Restore(productId =>
+            {
+                var item = _Items.Find(x => x.Product_ID == productId);
+                if (item != null)
+                {
+                    _OnExtraGameData?.Invoke(true, new IAPResult { ID = item.ID, BuyNum = item.BuyNum });
+                }
+            });
+        }
+    }
 
     List<AiBeiItem> _Items = new List<AiBeiItem>();
 

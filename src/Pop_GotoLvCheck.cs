@@ -23,6 +23,7 @@ public class Pop_GotoLvCheck : PopWindowBase
 
     private void OnClickYes()
     {
+        Close();
         // The page index is the unlock value plus 1000; the teacher office window closes after the
         // jump.
         Window_ChooseLevel.JumpToPage(_UnlockValue + 1000, () =>

@@ -26,6 +26,7 @@ public class Pop_NewTeacherUnlock : PopWindowBase
 
     private void EnterOffice()
     {
+        Close();
         SceneUtility.GotoTeacherOffice();
     }
 

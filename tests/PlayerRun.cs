@@ -40,7 +40,8 @@ public sealed class PlayerRun : IDisposable
 
     /// <summary>
     /// Plays the steps and returns all the start printed. A step is a command, or an action that
-    /// runs once the commands before it are done (to start or stop the server meanwhile).
+    /// runs once the commands before it are done (to start or stop the server meanwhile), or a
+    /// Func that reads all printed so far and answers with the next command, as a player would.
     /// </summary>
     public string Play(params object[] steps)
     {
@@ -68,7 +69,7 @@ public sealed class PlayerRun : IDisposable
             var marks = 0;
             foreach (var step in steps)
             {
-                if (step is Action action)
+                if (step is Action || step is Func<string, string>)
                 {
                     // The echo of a new command shows that every command before it has run.
                     var mark = "wait 0.00" + ++marks;
@@ -78,7 +79,19 @@ public sealed class PlayerRun : IDisposable
                     {
                         Thread.Sleep(20);
                     }
-                    action();
+                    if (step is Action action)
+                    {
+                        action();
+                    }
+                    else
+                    {
+                        string seen;
+                        lock (output)
+                        {
+                            seen = output.ToString();
+                        }
+                        process.StandardInput.WriteLine(((Func<string, string>)step)(seen));
+                    }
                 }
                 else
                 {

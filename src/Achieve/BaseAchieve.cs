@@ -35,14 +35,15 @@ namespace Achieve
         }
 
         /// <summary>
-        /// Saves the current progress and tells the views; reaching MaxProgress completes it.
+        /// Saves the current progress and tells the views; reaching MaxProgress, where there is one,
+        /// completes it.
         /// </summary>
         public virtual void UpdateProgress()
         {
             Singleton<LocalDataCtrl>.Instance.SaveAchieve();
             EventCentre.Broadcast(GameEventType.AchieveProgressUpdate, new AchieveProgressUpdateArgs());
 
-            if (int.Parse(_AchieveData.CurrentProgress) >= int.Parse(_AchieveConfig.MaxProgress))
+            if (!string.IsNullOrEmpty(_AchieveConfig.MaxProgress) && int.Parse(_AchieveData.CurrentProgress) >= int.Parse(_AchieveConfig.MaxProgress))
             {
                 SetAchieveComplete();
             }

@@ -97,6 +97,7 @@ namespace DailyMission
             {
                 return;
             }
+            _DailyMissionState.LastTimeStampRecorded = TimeHelp.NowTimeStampTicks;
             ReGenerationMissionID();
             GenNowMissionsByID();
         }

@@ -25,7 +25,7 @@ namespace DailyMission
             _Button.onClick.AddListener(OnClickButton);
             // Any completion re-renders every card, while progress updates re-render only the
             // matching card.
-            EventCentre.AddListener(GameEventType.OnMissionComplete, Render);
+            EventCentre.AddListener<OnMissionCompleteArgs>(GameEventType.OnMissionComplete, OnMissionComplete);
             EventCentre.AddListener<OnMissionProgressUpdateArgs>(GameEventType.OnMissionProgressUpdate, OnMissionProgressUpdate);
             Render();
         }
@@ -36,7 +36,7 @@ namespace DailyMission
             // Mirrors OnEnable so disabled cards stop receiving events and listeners are not added
             // twice.
             _Button.onClick.RemoveListener(OnClickButton);
-            EventCentre.RemoveListener(GameEventType.OnMissionComplete, Render);
+            EventCentre.RemoveListener<OnMissionCompleteArgs>(GameEventType.OnMissionComplete, OnMissionComplete);
             EventCentre.RemoveListener<OnMissionProgressUpdateArgs>(GameEventType.OnMissionProgressUpdate, OnMissionProgressUpdate);
         }
 
@@ -106,6 +106,11 @@ namespace DailyMission
         void OnResetRect()
         {
 
+        }
+
+        void OnMissionComplete(OnMissionCompleteArgs args)
+        {
+            Render();
         }
 
         void OnMissionProgressUpdate(OnMissionProgressUpdateArgs args)

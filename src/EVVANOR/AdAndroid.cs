@@ -372,7 +372,7 @@ namespace EVVANOR
             }
             if (GDTAdsMgr.IsInterstitialLoadReady())
             {
-                GDTAdsMgr.IsInterstitialLoadReady();
+                GDTAdsMgr.ShowIntertertalAd();
                 return;
             }
 

@@ -73,7 +73,7 @@ namespace EVVANOR
                     return true;
                 }
             }
-            else if (ADTYPE.A_MGTAD==adtype)
+            else if (ADTYPE.A_MTGAD==adtype)
             {
                 if (MintegralAdMgr.IsInterstitialLoadReady())
                 {
@@ -135,7 +135,7 @@ namespace EVVANOR
                     adnames += "UnityAd";
                 }
             }
-            else if (ADTYPE.A_MGTAD == adtype)
+            else if (ADTYPE.A_MTGAD == adtype)
             {
                 if (MintegralAdMgr.IsRewardAdLoadReady())
                 {
@@ -241,7 +241,7 @@ namespace EVVANOR
                     return;
                 }
             }
-            else if (ADTYPE.A_MGTAD == adtype)
+            else if (ADTYPE.A_MTGAD == adtype)
             {
                 if (MintegralAdMgr.IsInterstitialLoadReady())
                 {
@@ -307,7 +307,7 @@ namespace EVVANOR
                     return;
                 }
             }
-            else if (ADTYPE.A_MGTAD == adtype)
+            else if (ADTYPE.A_MTGAD == adtype)
             {
                 if (MintegralAdMgr.IsRewardAdLoadReady())
                 {

@@ -76,14 +76,23 @@ namespace EVVANOR
             Debug.LogWarning(string.Format("[Alert] {0}: {1}", title, message));
         }
 
+        /// <summary>
+        /// Whether the player allows the app's notifications: Android's answer, elsewhere the
+        /// device's notification service.
+        /// </summary>
         public static bool IsNotificationOpen()
         {
-            return AndroidJavaClassMgr.Instance.IsMessageNotificationServiceOpen();
+            return Platform.IsAndroid ? AndroidJavaClassMgr.Instance.IsMessageNotificationServiceOpen() : LocalNotification.IsEnabled;
         }
 
         public static void OpenNotificationSetting()
         {
-            AndroidJavaClassMgr.Instance.OpenNotification();
+            if (Platform.IsAndroid)
+            {
+                AndroidJavaClassMgr.Instance.OpenNotification();
+                return;
+            }
+            LocalNotification.OpenSettings();
         }
 
         public static int GetNowTimeStamp()

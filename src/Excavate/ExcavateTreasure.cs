@@ -67,9 +67,8 @@ namespace Excavate
         public bool IsOutBoundary(Vector2 mapSize)
         {
             var rect = new Rect(Vector2.zero, mapSize);
-            // Both the start corner and the far corner must fall inside the map; Rect.Contains
-            // excludes the max edge, so an item ending exactly at the border counts as out.
-            return !(rect.Contains(_SlotIndex) & rect.Contains(_SlotIndex + _BlockSize));
+            // Both the start cell and the far cell must fall inside the map.
+            return !(rect.Contains(_SlotIndex) & rect.Contains(_SlotIndex + _BlockSize - Vector2.one));
         }
         public bool IsCollisionOther(List<ExcavateTreasure> ohters)
         {

@@ -77,8 +77,8 @@ namespace Excavate
             }
             //显示
             _SlotForeachID = 0;
-            SetData(inks);
-            SetData(others);
+            SetData(inks, false);
+            SetData(others, true);
             SetTotalBonus(total.ToString());
             // A total of 0 refuses to open the pop.
             return total > 0;
@@ -87,11 +87,11 @@ namespace Excavate
         {
             return $"[{Emoji.EmojiID.Arrow}][{Emoji.EmojiID.PreparePoint}]"+bonusBase;
         }
-        private void SetData(List<string> configID)
+        private void SetData(List<string> configID, bool hideRest)
         {
             var forEachConfigID = 0;
-            // Each pass runs to the last slot and hides the extras; the second pass starts where
-            // the first stopped, so only its own extras stay hidden.
+            // The first pass stops after its own items; the last pass runs to the last slot and
+            // hides the extras.
             while (_SlotForeachID < _Items.Count)
             {
                 if(forEachConfigID < configID.Count)
@@ -102,6 +102,10 @@ namespace Excavate
                     _Items[_SlotForeachID].gameObject.SetActive(true);
                     _Items[_SlotForeachID]._Icon.sprite = icon;
                     _Items[_SlotForeachID]._Info.SetMessage(BonusText(config.BonusValue));
+                }
+                else if (!hideRest)
+                {
+                    break;
                 }
                 else
                 {

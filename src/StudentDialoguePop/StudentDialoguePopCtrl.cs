@@ -1,4 +1,5 @@
 using HangupGame;
+using System.Collections;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using System.Collections.Generic;
@@ -34,7 +35,26 @@ namespace StudentDialoguePop {
             }
         }
 
-        protected override void OnGameStart() { }
+        protected override void OnGameStart() {
+            CoroutineManager.Instance.AddCoroutine("StudentDialoguePop", IPopLoop());
+        }
+
+        /// <summary>
+        /// Every DiaPop_RandTime seconds a seated student says a line for DiaPop_LifeTime seconds,
+        /// while fewer than DiaPop_CountNormal bubbles are shown.
+        /// </summary>
+        IEnumerator IPopLoop() {
+            var config = LocalConfigsCtrl.Instance._GameConfig;
+            while (true) {
+                yield return new WaitForSeconds(Random.Range(float.Parse(config.DiaPop_RandTimeMin), float.Parse(config.DiaPop_RandTimeMax)));
+                var students = Object.FindObjectsOfType<Student>().Where(x => x._IsVisible).ToArray();
+                if (students.Length == 0 || DialoguePop.CurrentShownPopCount >= config.DiaPop_CountNormal.ToInt()) {
+                    continue;
+                }
+                var pop = students[Random.Range(0, students.Length)].GetComponentInChildren<DialoguePop>();
+                pop?.Play(GetDialogue(ConditionTypes.ScorePoint), Random.Range(float.Parse(config.DiaPop_LifeTimeMin), float.Parse(config.DiaPop_LifeTimeMax)));
+            }
+        }
 
         /// <summary>
         /// Throws if no config has type t, since the indexer is used without a check.

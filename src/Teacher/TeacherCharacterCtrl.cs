@@ -198,9 +198,7 @@ namespace Teacher
                         if (data != null)
                         {
                             var compensation = data.SupplyCompensation.ToInt(0);
-                            // Assignment, not a sum: when several teachers are caught up at once
-                            // only the last one's compensation is granted.
-                            preparePoint = Mathf.Max(0, compensation);
+                            preparePoint += Mathf.Max(0, compensation);
                         }
                     }
                 }

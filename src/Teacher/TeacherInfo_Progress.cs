@@ -112,12 +112,11 @@ namespace Teacher
 
         void SetDefaultBar()
         {
-            // There is no return here, so for a Lv_0 teacher who is not at max level the recruit
-            // text is overwritten by the level-up text below.
             if (_BasePage._Lv0)
             {
                 _SmoothBar.SetText($"可招募");
                 _SmoothBar.SetFill(1);
+                return;
             }
 
             if (_BasePage._MaxLevel)

@@ -1,5 +1,5 @@
 // Stand-in for the ad network's SDK: every placement is loaded and ready; a shown ad stays up until hidden, and a
-// rewarded video plays to the end at once and reports that it was watched.
+// rewarded video plays to the end at once and reports that it was watched (unless a test says otherwise).
 using System;
 using System.Collections.Generic;
 
@@ -9,9 +9,13 @@ namespace AdNetwork
     {
         private static readonly HashSet<string> showing = new HashSet<string>();
 
+        // Only a test sets these: the network has no ad at all; the player closes each rewarded video before its end.
+        public static bool NoFill;
+        public static bool CloseBeforeEnd;
+
         public static bool IsReady(string placement)
         {
-            return true;
+            return !NoFill;
         }
 
         // Banners and feeds stay on screen until Hide; a video with onFinished plays through, closes and reports
@@ -22,7 +26,7 @@ namespace AdNetwork
             if (onFinished != null)
             {
                 showing.Remove(placement);
-                onFinished(true);
+                onFinished(!CloseBeforeEnd);
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the app store's billing service: a purchase is answered unpaid, unless a test has paid for that
-// product first.
+// product first; a paid order that no purchase took is handed over as unfinished.
 using System;
 using System.Collections.Generic;
 
@@ -16,7 +16,18 @@ namespace Store
             onResult?.Invoke(paid);
         }
 
-        // Only a test calls this: the next purchase of productId is paid.
+        // Hands over every paid order not yet taken (paid while the game was not there to receive it), once.
+        public static void Restore(Action<string> onPaid)
+        {
+            string[] orders = paidOrders.ToArray();
+            paidOrders.Clear();
+            foreach (string productId in orders)
+            {
+                onPaid(productId);
+            }
+        }
+
+        // Only a test calls this: an order for productId is paid; the next purchase of it takes the order.
         public static void Pay(string productId)
         {
             paidOrders.Add(productId);

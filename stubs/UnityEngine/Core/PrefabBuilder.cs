@@ -14,7 +14,9 @@
 //                                         // one), else a public property (e.g. "text" of a Text)
 //     "number": 3, "text": "abc", "data": { ...JsonUtility form... },
 //     "nested": { "target": "Child", "n": 1 },   // a [Serializable] class value: its fields, the same way
-//     "target": "Child/Grandchild",       // a GameObject/Component field: path below this object ("" = itself)
+//     "nestedList": [ { "target": "A" }, ... ],   // a list/array of [Serializable] class values, each the same way
+//     "target": "Child/Grandchild",       // a GameObject/Component field: path below this object ("" = itself),
+//                                         // or from the prefab's root when it starts with "/"
 //     "slots": { "count": 4 },            // an array/list of GameObject/Component: 4 new children slots_0..slots_3
 //     "others": ["A", "B/C"]              // an array/list of GameObject/Component: these paths
 //   }
@@ -64,7 +66,7 @@ namespace UnityEngine
             {
                 using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(view), new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
                 {
-                    ApplyView(root, doc.RootElement, 0);
+                    ApplyView(root, doc.RootElement);
                 }
             }
             else
@@ -85,7 +87,8 @@ namespace UnityEngine
             {
                 Type ft = f.FieldType;
                 bool isTarget = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
-                if (!isTarget || f.GetValue(owner) is Object existing && existing)
+                // The engine's own fields of a game script's base (a Toggle's group) stay empty, as Unity leaves them.
+                if (!isTarget || f.DeclaringType.Assembly == engine || f.GetValue(owner) is Object existing && existing)
                 {
                     continue;
                 }
@@ -138,8 +141,9 @@ namespace UnityEngine
             return c;
         }
 
-        // The view's keys on this object; then placeholders for the script fields still empty.
-        private static void ApplyView(GameObject g, JsonElement spec, int depth)
+        // The view's keys on this object; then placeholders for the script fields still empty (an object the view names
+        // counts as a prefab root for the depth of its placeholders).
+        private static void ApplyView(GameObject g, JsonElement spec)
         {
             if (spec.TryGetProperty("active", out JsonElement active))
             {
@@ -165,7 +169,7 @@ namespace UnityEngine
                 foreach (JsonElement c in children.EnumerateArray())
                 {
                     string n = c.GetProperty("name").GetString();
-                    ApplyView(ChildNamed(g, n) ?? NewChild(g, n), c, depth + 1);
+                    ApplyView(ChildNamed(g, n) ?? NewChild(g, n), c);
                 }
             }
             if (spec.TryGetProperty("fields", out JsonElement fields))
@@ -175,7 +179,7 @@ namespace UnityEngine
                     SetField(g, p.Name, p.Value);
                 }
             }
-            FillAll(g, depth);
+            FillAll(g, 0);
         }
 
         private static void SetField(GameObject g, string fieldName, JsonElement value)
@@ -247,19 +251,23 @@ namespace UnityEngine
             }
             if (value.ValueKind == JsonValueKind.Object && Cloner.IsSerializableClass(ft))
             {
-                // A [Serializable] class value takes its fields one by one, so the references among them take paths.
-                object nested = current ?? Cloner.New(ft);
-                foreach (JsonProperty p in value.EnumerateObject())
+                return Nested(g, f, ft, value, current);
+            }
+            if (et != null && value.ValueKind == JsonValueKind.Array && Cloner.IsSerializableClass(et))
+            {
+                // A list of [Serializable] class values: each element the same way as one value.
+                IList list = (IList)Activator.CreateInstance(ft.IsArray ? typeof(List<>).MakeGenericType(et) : ft);
+                foreach (JsonElement item in value.EnumerateArray())
                 {
-                    FieldInfo nf = ft.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (nf == null)
-                    {
-                        Debug.LogError("View of " + g.name + ": no field " + f.Name + "." + p.Name);
-                        continue;
-                    }
-                    nf.SetValue(nested, ViewValue(g, nf, p.Value, nf.GetValue(nested)));
+                    list.Add(Nested(g, f, et, item, null));
                 }
-                return nested;
+                if (!ft.IsArray)
+                {
+                    return list;
+                }
+                Array array = Array.CreateInstance(et, list.Count);
+                list.CopyTo(array, 0);
+                return array;
             }
             if (JsonUtility.TryRead(value, ft, 0, out object read))
             {
@@ -267,6 +275,23 @@ namespace UnityEngine
             }
             Debug.LogError("View of " + g.name + ": field " + f.Name + " cannot take " + value.GetRawText());
             return current;
+        }
+
+        // A [Serializable] class value takes its fields one by one, so the references among them take paths.
+        private static object Nested(GameObject g, FieldInfo f, Type ft, JsonElement value, object current)
+        {
+            object nested = current ?? Cloner.New(ft);
+            foreach (JsonProperty p in value.EnumerateObject())
+            {
+                FieldInfo nf = ft.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (nf == null)
+                {
+                    Debug.LogError("View of " + g.name + ": no field " + f.Name + "." + p.Name);
+                    continue;
+                }
+                nf.SetValue(nested, ViewValue(g, nf, p.Value, nf.GetValue(nested)));
+            }
+            return nested;
         }
 
         private static bool IsObjectType(Type t)
@@ -279,6 +304,15 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(path) || path == ".")
             {
                 return g;
+            }
+            if (path.StartsWith("/"))
+            {
+                Transform root = g.tf;
+                while (root.parentT != null)
+                {
+                    root = root.parentT;
+                }
+                return PathTarget(root.go, path.Substring(1));
             }
             Transform t = g.tf.Find(path);
             if (t == null)

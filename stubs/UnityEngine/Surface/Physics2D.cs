@@ -1,17 +1,90 @@
 // Stand-in for UnityEngine's 2D physics: colliders are their object's rect, queried by plain geometry;
-// nothing moves and no contact messages are sent.
+// nothing moves; overlapping colliders get trigger messages, no collision messages are sent.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
-    // The shape is the object's RectTransform rect in world space, or its position alone.
+    // The shape is the object's RectTransform rect in world space, or its position alone. Once a frame, after
+    // Update, two colliders whose shapes overlap send OnTriggerEnter2D, then OnTriggerStay2D while they do, and
+    // OnTriggerExit2D when they part or one goes inactive, to the scripts on both objects.
     public class Collider2D : Behaviour
     {
         internal static readonly List<Collider2D> all = new List<Collider2D>();
+        private static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        private static bool hooked;
 
         public Collider2D()
         {
             all.Add(this);
+            if (!hooked)
+            {
+                hooked = true;
+                EngineLoop.OnUpdate += StepTriggers;
+                EngineLoop.OnReset += touching.Clear;
+            }
+        }
+
+        internal bool Live
+        {
+            get { return enabled && gameObject != null && gameObject.activeInHierarchy; }
+        }
+
+        private static void StepTriggers()
+        {
+            all.RemoveAll(c => c == null);
+            List<Collider2D> live = all.FindAll(c => c.Live);
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < live.Count; i++)
+            {
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    if (live[i].WorldRect().Overlaps(live[j].WorldRect()))
+                    {
+                        var pair = (live[i], live[j]);
+                        now.Add(pair);
+                        Contact(pair, touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+                    }
+                }
+            }
+            foreach (var pair in touching)
+            {
+                if (!now.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
+                {
+                    Contact(pair, "OnTriggerExit2D");
+                }
+            }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        private static void Contact((Collider2D, Collider2D) pair, string message)
+        {
+            Send(pair.Item1, message, pair.Item2);
+            Send(pair.Item2, message, pair.Item1);
+        }
+
+        private static void Send(Collider2D self, string message, Collider2D other)
+        {
+            foreach (Component c in self.gameObject.components.ToArray())
+            {
+                for (System.Type t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    MethodInfo m = t.GetMethod(message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(Collider2D) }, null);
+                    if (m != null)
+                    {
+                        try
+                        {
+                            m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, new object[] { other }, null);
+                        }
+                        catch (System.Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
+                        break;
+                    }
+                }
+            }
         }
 
         internal Rect WorldRect()
