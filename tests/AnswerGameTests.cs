@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // The quiz: its tile in the classroom, a round, the bonus, the unlock hint and its guide.
 [Collection("Game")]
@@ -30,15 +29,8 @@ public class AnswerGameTests
     /// </summary>
     private static void Prepare(PlayerRun run, int students, bool quizSeen = true, Action<PlayState> state = null)
     {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
+        InGame(run.DataDir, () =>
         {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
             PlayerData player = null;
             LocalDataManager.Load<PlayerData>(data => player = data);
             player.studentTotal = Enumerable.Range(0, students).Select(i => new ClassmateData()).ToList();
@@ -72,22 +64,12 @@ public class AnswerGameTests
                 settings.Set("AnswerGameUnlock", "True");
             }
             LocalDataManager.Save(settings);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
+        });
     }
 
     private static int Now()
     {
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
     }
 
     /// <summary>

@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // Exceptional students (characters): unlocks and their pop-up, the list and levelling up, the
 // bonuses, the 1017 skill and the list's guide.
@@ -205,19 +204,6 @@ public class CharacterTests
         }
     }
 
-    // What the nth (from 1) echo of that command printed, up to the next command.
-    private static string Shown(string output, string command, int nth = 1)
-    {
-        var at = -1;
-        for (var i = 0; i < nth; i++)
-        {
-            at = output.IndexOf("> " + command + "\n", at + 1);
-        }
-        Assert.True(at >= 0, "no " + command + " in\n" + output);
-        var end = output.IndexOf("\n> ", at + 1);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-    }
-
     private static string Text(string output, string command, string name, int nth = 1)
     {
         var match = Regex.Match(Shown(output, command, nth), Regex.Escape(name) + "  \"([^\"]*)\"");
@@ -290,33 +276,8 @@ public class CharacterTests
         LocalDataManager.Save(data);
     }
 
-    private static T InGame<T>(string dataDir, Func<T> work)
-    {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
-        {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
-            return work();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
-    }
-
     private static int Now()
     {
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
     }
 }

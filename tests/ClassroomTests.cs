@@ -1,10 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // The classroom: entry, students and their books, items, class committee, school master, the day
 // clock and its tests, offline bonus, award plane, header panels and the left menu.
@@ -21,15 +19,8 @@ public class ClassroomTests
     private static void Prepare(PlayerRun run, int lastCleared = 1002, Action<PlayerData> player = null, Action<PlayState> play = null,
         Action<DailyDatas> daily = null, bool classroomGuideDone = true)
     {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
+        InGame(run.DataDir, () =>
         {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
             Edit<PlayerData>(data =>
             {
                 data.lastRecoverHP_Timestamp = Now();
@@ -65,12 +56,7 @@ public class ClassroomTests
                     data.Set("LocalNotification_AutoPop", "True");
                 }
             });
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
+        });
     }
 
     private static void Edit<T>(Action<T> edit) where T : ILocalData, new()
@@ -86,27 +72,9 @@ public class ClassroomTests
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
 
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
-    }
-
     private static string Play(PlayerRun run, params string[] steps)
     {
         return run.Play(ToClassroom.Concat(steps).ToArray());
-    }
-
-    // What the nth (from 1) echo of that command printed, up to the next command.
-    private static string Shown(string output, string command, int nth = 1)
-    {
-        var at = -1;
-        for (var i = 0; i < nth; i++)
-        {
-            at = output.IndexOf("> " + command + "\n", at + 1);
-        }
-        Assert.True(at >= 0, "no " + command + " in\n" + output);
-        var end = output.IndexOf("\n> ", at + 1);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
     }
 
     private static string Text(string output, string command, string name, int nth = 1)

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Achieve;
 using RedPoint;
 using Sign;
-using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // Daily: missions, achievements, sign-in and red points, played through the start over saves
 // prepared with the game's own LocalDataManager.
@@ -46,15 +44,8 @@ public class DailyTests
     /// </summary>
     private static T Save<T>(PlayerRun run, Action<T> edit = null) where T : ILocalData, new()
     {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
+        return InGame(run.DataDir, () =>
         {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
             T data = default;
             LocalDataManager.Load<T>(loaded => data = loaded);
             if (edit != null)
@@ -63,12 +54,7 @@ public class DailyTests
                 LocalDataManager.Save(data);
             }
             return data;
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
+        });
     }
 
     /// <summary>
@@ -115,11 +101,6 @@ public class DailyTests
                 }
             }
         });
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
     }
 
     // Today's missions 1001 and 1007: the class committee counts 1007, its claim counts 1001,

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Excavate;
 using Teacher;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // The dig game: plays and their refill, the board and its treasures, the results, collections and
 // recall.
@@ -300,50 +300,15 @@ public class ExcavateTests
     // The game's data and controllers, in-process, over a save folder (a new one if none given).
     private static void InGame(Action work, string dataDir = null)
     {
-        var dir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-dig-" + Guid.NewGuid().ToString("N"));
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
+        PlayerRun.InGame(dataDir, () =>
         {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
             LocalDataCtrl.Init();
             Teacher.Professional.TeacherProfessionalCtrl.Init();
             TeacherCharacterCtrl.Init();
             ExcavateGameCtrl.Init();
             ItemSystem.CollectableItemsCtrl.Init();
             work();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-            if (dataDir == null && Directory.Exists(dir))
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
-    }
-
-    // What the nth (from 1) echo of that command printed, up to the next command.
-    private static string Shown(string output, string command, int nth = 1)
-    {
-        var at = -1;
-        for (var i = 0; i < nth; i++)
-        {
-            at = output.IndexOf("> " + command + "\n", at + 1);
-        }
-        Assert.True(at >= 0, "no " + command + " in\n" + output);
-        var end = output.IndexOf("\n> ", at + 1);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
+        });
     }
 
     // The text of the first line named so.

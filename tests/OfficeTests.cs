@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Teacher;
 using Teacher.Professional;
-using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // The teacher office: entry, slots and list, unlocks and their catch-up, teacher info and level-up,
 // preparing lessons and bulbs, the professional rank, the time machine and drinks.
@@ -299,36 +298,14 @@ public class OfficeTests
     // The game's data and the office's controllers, in-process, over a save folder (a new one if none given).
     private static void InGame(Action work, string dataDir = null)
     {
-        var dir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-office-" + Guid.NewGuid().ToString("N"));
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
+        PlayerRun.InGame(dataDir, () =>
         {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
             LocalDataCtrl.Init();
             TeacherProfessionalCtrl.Init();
             TeacherCharacterCtrl.Init();
             ItemSystem.UseableItemsCtrl.Init();
             work();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-            if (dataDir == null && Directory.Exists(dir))
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
+        });
     }
 
     private static string Lang(string id)
@@ -369,19 +346,6 @@ public class OfficeTests
             return doc.RootElement.GetProperty("riddleTriggerConfigs").EnumerateArray().First(x => x.GetProperty("ID").GetInt32() == levelID)
                 .GetProperty("events").EnumerateArray().Select(e => e.GetProperty("colPos").GetProperty("x") + " " + e.GetProperty("colPos").GetProperty("y")).ToArray();
         }
-    }
-
-    // What the nth (from 1) echo of that command printed, up to the next command.
-    private static string Shown(string output, string command, int nth = 1)
-    {
-        var at = -1;
-        for (var i = 0; i < nth; i++)
-        {
-            at = output.IndexOf("> " + command + "\n", at + 1);
-        }
-        Assert.True(at >= 0, "no " + command + " in\n" + output);
-        var end = output.IndexOf("\n> ", at + 1);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
     }
 
     // The text of the first line named child below the first line named parent.

@@ -7,10 +7,14 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Runs the start (player/) as a player would: a new process fed with commands, one a line, over
-/// a save folder of its own; the game server stand-in runs in this process on a free port.
+/// a save folder of its own; the game server stand-in runs in this process on a free port. Its
+/// static members serve every test: the game in-process over a save folder, the assets and the
+/// cutting of what the start printed.
 /// </summary>
 public sealed class PlayerRun : IDisposable
 {
@@ -116,9 +120,57 @@ public sealed class PlayerRun : IDisposable
         }
     }
 
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
+    /// <summary>
+    /// Sets the game up in-process over dataDir as the start does: the data and assets folders, a
+    /// fresh engine, the gamedatas bundle and the configs. The caller's own controllers come after.
+    /// </summary>
+    public static void OpenGame(string dataDir)
     {
-        for (var dir = new DirectoryInfo(Path.GetDirectoryName(thisFile)); dir != null; dir = dir.Parent)
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
+        EngineLoop.Reset();
+        AssetBundleManager.Instance.Init();
+        AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
+        LocalConfigsCtrl.Init();
+    }
+
+    /// <summary>
+    /// Runs work in the game opened over dataDir (see OpenGame; a new folder, deleted after, if
+    /// none given), then puts the data folder back and resets the engine.
+    /// </summary>
+    public static T InGame<T>(string dataDir, Func<T> work)
+    {
+        var dir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-ingame-" + Guid.NewGuid().ToString("N"));
+        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        try
+        {
+            OpenGame(dir);
+            return work();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+            EngineLoop.Reset();
+            if (dataDir == null && Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+
+    public static void InGame(string dataDir, Action work)
+    {
+        InGame(dataDir, () =>
+        {
+            work();
+            return 0;
+        });
+    }
+
+    // The game's Assets folder (the one holding StreamingAssets), found up from this file.
+    public static string AssetsDir()
+    {
+        for (var dir = new DirectoryInfo(Path.GetDirectoryName(ThisFile())); dir != null; dir = dir.Parent)
         {
             var assets = Path.Combine(dir.FullName, "Assets");
             if (Directory.Exists(Path.Combine(assets, "StreamingAssets")))
@@ -127,6 +179,24 @@ public sealed class PlayerRun : IDisposable
             }
         }
         throw new DirectoryNotFoundException("Assets");
+    }
+
+    private static string ThisFile([CallerFilePath] string path = "")
+    {
+        return path;
+    }
+
+    // What the nth (from 1) echo of that command printed, up to the next command.
+    public static string Shown(string output, string command, int nth = 1)
+    {
+        var at = -1;
+        for (var i = 0; i < nth; i++)
+        {
+            at = output.IndexOf("> " + command + "\n", at + 1);
+        }
+        Assert.True(at >= 0, "no " + command + " in\n" + output);
+        var end = output.IndexOf("\n> ", at + 1);
+        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
     }
 
     private static int FreePort()

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // The riddle levels: the level map, entry and its HP, play, hints, clearing, the gift, the educate
 // game and unlocking a level by an ad.
@@ -335,30 +335,5 @@ public class RiddleTests
         T loaded = default;
         LocalDataManager.Load<T>(data => loaded = data);
         return loaded;
-    }
-
-    private static T InGame<T>(string dataDir, Func<T> work)
-    {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        try
-        {
-            EngineLoop.Reset();
-            AssetBundleManager.Instance.Init();
-            AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-            LocalConfigsCtrl.Init();
-            return work();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
     }
 }

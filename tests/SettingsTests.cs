@@ -2,10 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 // Settings, rate us and more games, texts, guides, local notifications, the version check, the
 // error pop-ups and analytics.
@@ -38,11 +38,8 @@ public class SettingsTests
     /// </summary>
     private static void PrepareSave(string dataDir)
     {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        try
+        InGame(dataDir, () =>
         {
-            LoadConfigs();
             PlayState state = null;
             LocalDataManager.Load<PlayState>(data => state = data);
             for (var id = 1001; id <= 1003; id++)
@@ -55,21 +52,7 @@ public class SettingsTests
             LocalDataManager.Load<GameSettings>(data => settings = data);
             settings.Set(GuideSystem.GuideGroupID.EnterRiddle.ToString(), "Complete");
             LocalDataManager.Save(settings);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
-    }
-
-    private static void LoadConfigs([CallerFilePath] string thisFile = "")
-    {
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets"));
-        EngineLoop.Reset();
-        AssetBundleManager.Instance.Init();
-        AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-        LocalConfigsCtrl.Init();
+        });
     }
 
     [Fact]
@@ -224,10 +207,9 @@ public class SettingsTests
     public void TextsComeFromTheTablesAndAMissingIdShowsItself()
     {
         var dataDir = Path.Combine(Path.GetTempPath(), "game-texts-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         try
         {
-            LoadConfigs();
+            OpenGame(dataDir);
             Singleton<LanguageManager>.Instance.Init();
             Assert.Equal("设置", "UI_Setting_Title".ToLanguage());
             Assert.Equal("Settings", "UI_Setting_Title".ToLanguageEnglish());

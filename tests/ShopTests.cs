@@ -1,10 +1,10 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using AdNetwork;
 using Store;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 using Object = UnityEngine.Object;
 
 // Ads, the shop and purchases, played through the start: ad rewards, the GooglePlay shop and pop-ups, the channel
@@ -16,14 +16,15 @@ public class ShopTests
     /// Sets up the game's data in-process over dataDir as the game does: configs, UIRoot (for its messages), the
     /// saves, PlayerDataCtrl and IAPCtrl.
     /// </summary>
-    public static void Begin(string dataDir)
+    internal static void Begin(string dataDir)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", AssetsDir());
-        EngineLoop.Reset();
-        AssetBundleManager.Instance.Init();
-        AssetBundleManager.Instance.LoadAssetBundleAsync(AssetBundleNames.gamedatas.ToString());
-        LocalConfigsCtrl.Init();
+        OpenGame(dataDir);
+        BeginShop();
+    }
+
+    // What Begin sets up past the configs.
+    private static void BeginShop()
+    {
         Object.Instantiate(Resources.Load<GameObject>("UIRoot"));
         LocalDataCtrl.Init();
         PlayerDataCtrl.Init();
@@ -33,12 +34,11 @@ public class ShopTests
     /// <summary>
     /// Writes a save under dataDir: levels 1001 to lastLevel - 1 cleared, lastLevel unlocked; then more, and saves.
     /// </summary>
-    public static void Prepare(string dataDir, int lastLevel, Action more = null)
+    private static void Prepare(string dataDir, int lastLevel, Action more = null)
     {
-        var before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        try
+        InGame(dataDir, () =>
         {
-            Begin(dataDir);
+            BeginShop();
             for (var id = 1001; id <= lastLevel; id++)
             {
                 var level = LocalDataCtrl.Instance._PlayState.PlayRiddleStates.Get(id);
@@ -47,17 +47,7 @@ public class ShopTests
             }
             more?.Invoke();
             LocalDataCtrl.Instance.SaveAll();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            EngineLoop.Reset();
-        }
-    }
-
-    private static string AssetsDir([CallerFilePath] string thisFile = "")
-    {
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "Assets");
+        });
     }
 
     private static string Classroom(PlayerRun run, string channel, params object[] steps)
