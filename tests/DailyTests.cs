@@ -278,4 +278,27 @@ public class DailyTests
             Assert.DoesNotContain("_Notice", Between(again, "> show AchieveList"));
         }
     }
+
+    // 36 students and item 1004 at level 100 (bonus 850, the all-top tier): the final test at day 0
+    // completes achievement 1001, whose card then shows 1/1 and pays once.
+    [Fact]
+    public void AllBestScoreIsCompletedByTheFinalTest()
+    {
+        using (var run = new PlayerRun())
+        {
+            PastTheGuides(run);
+            Save<PlayerData>(run, player =>
+            {
+                player.studentTotal = Enumerable.Range(0, 36).Select(i => new ClassmateData()).ToList();
+                player.dayRemaining = 1;
+            });
+            Save<PlayState>(run, state => state.HangupItemStates.Get(1004).lv = "100");
+            var stars = Save<PlayerData>(run).starPoint;
+            var output = run.Play(Then(ToClassroom, "wait 10", "tap _btnStartTest", "tap getBonusAD", "wait 6",
+                "tap _Btn_Achieve", "wait 1", "show AchieveList", "tap _Butotn", "wait 1"));
+            Assert.Contains("_ProgressText  \"1/1\"", Between(output, "> show AchieveList"));
+            Assert.True(Save<AchieveState>(run).GetData("1001").HasGetBonus);
+            Assert.Equal(stars + 50, Save<PlayerData>(run).starPoint);
+        }
+    }
 }
