@@ -67,11 +67,6 @@ public class AnswerGameTests
         });
     }
 
-    private static int Now()
-    {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
-
     /// <summary>
     /// The player's answer key: each question's text and its right answer, from the quiz's data.
     /// </summary>

@@ -267,17 +267,4 @@ public class CharacterTests
             return data;
         });
     }
-
-    private static void Edit<T>(Action<T> edit) where T : ILocalData, new()
-    {
-        T data = default;
-        LocalDataManager.Load<T>(loaded => data = loaded);
-        edit(data);
-        LocalDataManager.Save(data);
-    }
-
-    private static int Now()
-    {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
 }

@@ -59,19 +59,6 @@ public class ClassroomTests
         });
     }
 
-    private static void Edit<T>(Action<T> edit) where T : ILocalData, new()
-    {
-        T data = default;
-        LocalDataManager.Load<T>(loaded => data = loaded);
-        edit(data);
-        LocalDataManager.Save(data);
-    }
-
-    private static int Now()
-    {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
-
     private static string Play(PlayerRun run, params string[] steps)
     {
         return run.Play(ToClassroom.Concat(steps).ToArray());

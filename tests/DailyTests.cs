@@ -33,11 +33,6 @@ public class DailyTests
         return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
     }
 
-    private static int Now()
-    {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    }
-
     /// <summary>
     /// Loads one save of the run in-process (configs loaded, as PlayState needs), lets edit change
     /// it and writes it back; without edit it is only read.

@@ -208,6 +208,25 @@ public sealed class PlayerRun : IDisposable
         return port;
     }
 
+    /// <summary>
+    /// Seconds since 1970, as the game's clock counts.
+    /// </summary>
+    public static int Now()
+    {
+        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    }
+
+    /// <summary>
+    /// Loads one save (inside InGame), lets edit change it and writes it back.
+    /// </summary>
+    public static void Edit<T>(Action<T> edit) where T : ILocalData, new()
+    {
+        T data = default;
+        LocalDataManager.Load<T>(loaded => data = loaded);
+        edit(data);
+        LocalDataManager.Save(data);
+    }
+
     public void Dispose()
     {
         StopServer();
