@@ -238,7 +238,7 @@ public class AnswerGameTests
     }
 
     // A full round of ten right answers: stars 1 + 10, committee time 30 s (question 5) and learn
-    // points A*B (question 10: item 1004's level-up cost 49.5 times 4 students), all doubled by
+    // points A*B (question 10: item 1004's level-up cost 50 times 4 students), all doubled by
     // the ad.
     [Fact]
     public void FullRoundBonusIsDoubledByAnAd()
@@ -255,11 +255,11 @@ public class AnswerGameTests
             var output = run.Play(steps.ToArray());
             var bonus = After(output, "show Pop_AnswerBonus(Clone)");
             Assert.Contains("info  \"+11\"", bonus);
-            Assert.Contains("info  \"+198\"", bonus);
+            Assert.Contains("info  \"+200\"", bonus);
             Assert.Contains("info  \"+30秒\"", bonus);
             var message = After(output, "show _UIHints");
             Assert.Contains("_SampleText(Clone)  \" +22\"", message);
-            Assert.Contains("_SampleText(Clone)  \" +396\"", message);
+            Assert.Contains("_SampleText(Clone)  \" +400\"", message);
             Assert.Contains("_SampleText(Clone)  \" +60秒\"", message);
             Assert.Contains("_StarPoint  \"22\"", After(output, "show _StarPoint"));
         }

@@ -157,10 +157,16 @@ public class ClassroomTests
         {
             Prepare(run);
             var output = Play(run, "show Item1001", "tap Item1001", "wait 1", "show Item1001", "show learnPoint");
-            // LvUpConsume 10*lv*lv, less the 1% that character 1006's default bonus takes off.
-            Assert.Equal("9.9", Text(output, "show Item1001", "txtLearnPoint"));
-            Assert.Equal("39.6", Text(output, "show Item1001", "txtLearnPoint", 2));
-            Assert.Equal("40.1", Text(output, "show learnPoint", "learnPoint"));
+            // LvUpConsume 10*lv*lv; character 1006 at level 1 takes 5% off.
+            Assert.Equal("10", Text(output, "show Item1001", "txtLearnPoint"));
+            Assert.Equal("40", Text(output, "show Item1001", "txtLearnPoint", 2));
+            Assert.Equal("40", Text(output, "show learnPoint", "learnPoint"));
+            Prepare(run, play: s =>
+            {
+                s.OwnCharacterState.GetCharacter("1006").IsUnlock = true;
+                s.OwnCharacterState.GetCharacter("1006").Level = 1;
+            });
+            Assert.Equal("38", Text(Play(run, "show Item1001"), "show Item1001", "txtLearnPoint"));
 
             Prepare(run, player: p => p.learnPoint = "50000", play: s => s.HangupItemStates.Get(1001).lv = "20");
             var capped = Play(run, "tap Item1001", "wait 1", "show PopWindowPanel", "show Item1001", "show learnPoint");

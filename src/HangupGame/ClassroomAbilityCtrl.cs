@@ -133,7 +133,7 @@ namespace HangupGame
         {
             float ABHangUpLevelUpConsumerReduce;
             Singleton<CharacterCtrl>.Instance.GetCharacterBonus((int)CharacterAttribute.ABHangUpLevelUpConsumerReduce,
-                out ABHangUpLevelUpConsumerReduce, 1f);
+                out ABHangUpLevelUpConsumerReduce, 0f);
             // The bonus is a percentage, so 25 gives 1 - 0.25 = 0.75; 100 or more clamps to 0
             // (free), and a negative bonus clamps to 1.
             float mul = Mathf.Clamp(1 - (ABHangUpLevelUpConsumerReduce * 0.01f), 0f, 1f);
