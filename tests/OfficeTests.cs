@@ -84,6 +84,30 @@ public class OfficeTests
     }
 
     [Fact]
+    public void AListRowClosesTheListAndShowsItsTeacher()
+    {
+        using (var run = new PlayerRun())
+        {
+            Prepare(run, "1002:0 1003:0 1004:0");
+            var output = run.Play(ToOffice.Concat(new[] { "tap _TeacherList", "wait 1", "tap Item_1001/_DiffStyle/Active", "wait 1", "show PopWindowPanel",
+                "tap Pop_TeacherInfo(Clone)/m_CloseButton", "wait 1", "tap _TeacherList", "wait 1", "tap Item_1002/_DiffStyle/Lv0", "wait 1",
+                "show PopWindowPanel", "tap Pop_TeacherInfo(Clone)/m_CloseButton", "wait 1", "tap _TeacherList", "wait 1",
+                "tap Item_1005/_DiffStyle/Locked", "wait 1", "show PopWindowPanel" }).ToArray());
+            Assert.DoesNotContain("Exception", output);
+            var active = Shown(output, "show PopWindowPanel");
+            Assert.DoesNotContain("Pop_TeacherList", active);
+            Assert.Equal("林", Text(active, "Data", "_NameText"));
+            Assert.Equal("等级:1", Text(active, "Data", "_LevelText"));
+            var lv0 = Shown(output, "show PopWindowPanel", 2);
+            Assert.DoesNotContain("Pop_TeacherList", lv0);
+            Assert.Equal(Config("1002", "Name"), Text(lv0, "Data", "_NameText"));
+            Assert.Equal("未招募", Text(lv0, "Data", "_LevelText"));
+            Assert.Contains("Pop_GotoLvCheck(Clone)", Shown(output, "show PopWindowPanel", 3));
+            Assert.DoesNotContain("Pop_TeacherList", Shown(output, "show PopWindowPanel", 3));
+        }
+    }
+
+    [Fact]
     public void TeacherInfoRecruitsLevelsUpByPointsAndItsCooldownClearsByAnAd()
     {
         using (var run = new PlayerRun())

@@ -89,7 +89,7 @@ namespace Teacher
 
             // Shows the child matching the level. It throws if the prefab has no
             // DisplayChildSwitchTool.
-            _newTeacher.transform.GetComponentInChildren<DisplayChildSwitchTool>().Display(level);
+            _newTeacher.transform.GetComponentInChildren<DisplayChildSwitchTool>(true).Display(level);
         }
 
         /// <summary>

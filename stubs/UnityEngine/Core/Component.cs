@@ -20,9 +20,9 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return go.GetComponentInChildren<T>();
+            return go.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()

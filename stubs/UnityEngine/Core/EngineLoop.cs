@@ -58,7 +58,6 @@ namespace UnityEngine
             InEndOfFrame = false;
             QuitRequested = false;
             Time.Reset();
-            Random.Seed(0);
             Input.Reset();
             EventSystem.instance = null;
             AssetLoader.Clear();

@@ -159,11 +159,11 @@ namespace UnityEngine
             return default;
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (GameObject g in EngineLoop.Subtree(this))
             {
-                if (g.activeInHierarchy)
+                if (includeInactive || g.activeInHierarchy)
                 {
                     T t = g.GetComponent<T>();
                     if (t != null)

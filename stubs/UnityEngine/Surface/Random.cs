@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Random: a seeded xorshift128 generator, so runs repeat.
+// Stand-in for UnityEngine's Random: an xorshift128 generator, seeded anew on each start as Unity
+// does; InitState sets a seed.
 namespace UnityEngine
 {
     public static class Random
@@ -7,11 +8,10 @@ namespace UnityEngine
 
         static Random()
         {
-            Seed(0);
+            InitState(System.Environment.TickCount ^ System.Guid.NewGuid().GetHashCode());
         }
 
-        // Stand-in helper (not Unity API): restarts the sequence, e.g. from EngineLoop.Reset.
-        internal static void Seed(int seed)
+        public static void InitState(int seed)
         {
             s0 = (uint)seed;
             s1 = s0 * 1812433253u + 1u;
