@@ -144,6 +144,26 @@ public class SettingsTests
     }
 
     [Fact]
+    public void ClassroomGuideLeadsFromTheMapIntoTheClassroomOnce()
+    {
+        using (var run = new PlayerRun(withServer: false))
+        using (var server = StartServer(run.Port, "2", "Version 2"))
+        {
+            PrepareSave(run.DataDir);
+            InGame(run.DataDir, () => Edit<GameSettings>(data => data.Set(GuideSystem.GuideGroupID.Riddle.ToString(), "Complete")));
+            var first = run.Play(Steps(ToMap, "show GuideMask", "tap EnterClassroom/_Button", "wait 2", "show GuideMask", "tap 0 0", "wait 2"));
+            var second = run.Play(Steps(ToMap, "show GuideMask", "show PopWindowPanel", "tap Pop_Sign(Clone)/m_CloseButton", "wait 1",
+                "show PopWindowPanel", "tap Pop_NewVersion(Clone)/m_CloseButton", "tap EnterClassroom/_Button", "wait 2", "show GuideMask"));
+            Assert.Contains("Guide_EnterClassroom", Shown(first, "show GuideMask"));
+            Assert.Contains("Tip  \"学生会自动学习，点击道具升级\"", Shown(first, "show GuideMask", 2));
+            Assert.DoesNotContain("Guide_", Shown(second, "show GuideMask"));
+            Assert.Contains("Pop_Sign", Shown(second, "show PopWindowPanel"));
+            Assert.Contains("_Topic  \"Version 2\"", Shown(second, "show PopWindowPanel", 2));
+            Assert.DoesNotContain("Guide_", Shown(second, "show GuideMask", 2));
+        }
+    }
+
+    [Fact]
     public void NotificationsAreScheduledInTheBackgroundAndCancelledOnReturn()
     {
         using (var run = new PlayerRun())
