@@ -17,8 +17,14 @@ namespace RedPoint
 
     public void Init()
     {
-      EventCentre.AddListener<OnMissionCompleteArgs>(GameEventType.OnMissionComplete,
-        args => AddNotice(RedPointType.MissionComplete, args._Info._Config.ID));
+      EventCentre.AddListener<OnMissionProgressUpdateArgs>(GameEventType.OnMissionProgressUpdate, args =>
+      {
+        // A mission's notice is added once it can be claimed: its need met, not yet claimed.
+        if (args._Info.CheckMissionProgress() && !args._Info._MissionProgress.IsComplete)
+        {
+          AddNotice(RedPointType.MissionComplete, args._Info._Config.ID);
+        }
+      });
       EventCentre.AddListener<OnItemFragFullCollectedArgs>(GameEventType.OnItemFragFullCollected,
         args => AddNotice(RedPointType.ItemFragFullCollected, args._ItemID));
     }
