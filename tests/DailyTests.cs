@@ -125,6 +125,33 @@ public class DailyTests
         }
     }
 
+    // One patrol meets mission 1007: its card and the missions button show a red point; the tap on
+    // the button clears its badge, which stays clear after a restart; the claim clears the card's.
+    [Fact]
+    public void ClaimableMissionShowsItsRedPointUntilSeen()
+    {
+        using (var run = new PlayerRun())
+        {
+            PastTheGuides(run);
+            Save<PlayState>(run, state =>
+            {
+                state.DailyMissionState._TodayMissionsID = new List<string> { "1001", "1007" };
+                state.DailyMissionState.LastTimeStampRecorded = Now();
+            });
+            var output = run.Play(Then(ToClassroom, "show _Btn_Mission", "tap btnClassCommittee", "wait 1", "tap mainBtn", "wait 1",
+                "show _Btn_Mission", "tap _Btn_Mission", "wait 1", "show _Btn_Mission", "show MissionList"));
+            Assert.DoesNotContain("_RedPoint", Shown(output, "show _Btn_Mission"));
+            Assert.Contains("_RedPoint", Shown(output, "show _Btn_Mission", 2));
+            Assert.DoesNotContain("_RedPoint", Shown(output, "show _Btn_Mission", 3));
+            Assert.Contains("_Notice", Shown(output, "show MissionList"));
+            var again = run.Play(Then(ToClassroom, "show _Btn_Mission", "tap _Btn_Mission", "wait 1", "show MissionList",
+                "tap MissionList/m_Content/m_RenderGO(Clone)/_Button", "wait 1", "show MissionList"));
+            Assert.DoesNotContain("_RedPoint", Shown(again, "show _Btn_Mission"));
+            Assert.Contains("_Notice", Shown(again, "show MissionList"));
+            Assert.DoesNotContain("_Notice", Shown(again, "show MissionList", 2));
+        }
+    }
+
     // A done achievement shows full progress and pays HP, stars and learn points once.
     [Fact]
     public void AchievementIsClaimedOnce()
@@ -256,7 +283,8 @@ public class DailyTests
         }
     }
 
-    // A completed achievement's badge stays until its button is tapped, and stays gone.
+    // A completed achievement's badge, and the achievements button's, stay until tapped, and stay
+    // gone.
     [Fact]
     public void RedPointShowsUntilSeen()
     {
@@ -264,12 +292,18 @@ public class DailyTests
         {
             PastTheGuides(run);
             Save<AchieveState>(run, state => state.GetData("1001").HasDone = true);
-            Save<RedPointData>(run, data => data.AddUnCheck(new RedPointDataCheck(RedPointType.AchieveComplete, "1001")));
-            var output = run.Play(Then(ToClassroom, "tap _Btn_Achieve", "wait 1", "tap Pop_Mission(Clone)/m_CloseButton", "wait 1",
+            Save<RedPointData>(run, data =>
+            {
+                data.AddUnCheck(new RedPointDataCheck(RedPointType.AchieveComplete, "1001"));
+                data.AddUnCheck(new RedPointDataCheck(RedPointType.AchieveComplete, ""));
+            });
+            var output = run.Play(Then(ToClassroom, "show _Btn_Achieve", "tap _Btn_Achieve", "wait 1", "tap Pop_Mission(Clone)/m_CloseButton", "wait 1",
                 "tap _Btn_Achieve", "wait 1", "show AchieveList", "tap _Butotn", "wait 1", "show AchieveList"));
+            Assert.Contains("_RedPoint", Shown(output, "show _Btn_Achieve"));
             Assert.Contains("_Notice", Between(output, "> show AchieveList", "> tap"));
             Assert.DoesNotContain("_Notice", Between(output, "> tap _Butotn"));
-            var again = run.Play(Then(ToClassroom, "tap _Btn_Achieve", "wait 1", "show AchieveList"));
+            var again = run.Play(Then(ToClassroom, "show _Btn_Achieve", "tap _Btn_Achieve", "wait 1", "show AchieveList"));
+            Assert.DoesNotContain("_RedPoint", Shown(again, "show _Btn_Achieve"));
             Assert.DoesNotContain("_Notice", Between(again, "> show AchieveList"));
         }
     }
