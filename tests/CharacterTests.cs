@@ -23,10 +23,19 @@ public class CharacterTests
         {
             Prepare(run.DataDir, 1001);
             // The map's second tile is level 1002, whose first clear unlocks 1002.
-            var output = run.Play(Join(Start, "tap 0 300", "wait 3", Clear(1002), "tap nextLevel", "wait 3", "show PopWindowPanel",
-                "tap Pop_NewExStudentUnlock(Clone)/_Button", "wait 2", "show WindowPanel"));
+            // Each pop-up that leads to another screen leaves with it: the settings' way back to the
+            // map from the level and from the classroom, and the new student's way to the classroom.
+            var output = run.Play(Join(Start, "tap 0 300", "wait 3", "tap SettingButton/Setting", "wait 1", "tap BtnBackMap", "wait 3",
+                "show UIRoot(Clone)", "tap 0 300", "wait 3", Clear(1002), "tap nextLevel", "wait 3", "show PopWindowPanel",
+                "tap Pop_NewExStudentUnlock(Clone)/_Button", "wait 2", "show UIRoot(Clone)", "tap _Btn_Setting", "wait 1", "tap BtnBackMap", "wait 3",
+                "show UIRoot(Clone)"));
+            Assert.Contains("Window_ChooseLevel", Shown(output, "show UIRoot(Clone)"));
+            Assert.DoesNotContain("Pop_", Shown(output, "show UIRoot(Clone)"));
             Assert.Contains("_Introduce  \"大力是班上的特别学生。\"", Shown(output, "show PopWindowPanel"));
-            Assert.Contains("Window_HangUp", Shown(output, "show WindowPanel"));
+            Assert.Contains("Window_HangUp", Shown(output, "show UIRoot(Clone)", 2));
+            Assert.DoesNotContain("Pop_", Shown(output, "show UIRoot(Clone)", 2));
+            Assert.Contains("Window_ChooseLevel", Shown(output, "show UIRoot(Clone)", 3));
+            Assert.DoesNotContain("Pop_", Shown(output, "show UIRoot(Clone)", 3));
             var character = Saved<PlayState>(run.DataDir).OwnCharacterState.GetCharacter("1002");
             Assert.True(character.IsUnlock);
             Assert.Equal(0, character.Level);

@@ -11,6 +11,16 @@ namespace Utility
 			WindowManager.Instance.CloseWindow();
 			GameViewManager.Instance.CloseAll();
 		}
+
+		/// <summary>
+		/// A screen change is asked for from the pop-up showing, which goes with the screen it was
+		/// over; the pop-ups waiting their turn still show.
+		/// </summary>
+		private static void ShowTransition(UnityEngine.Events.UnityAction inScene)
+		{
+			PopWindowManager._HandlingProcessWindow?._Pop.Close();
+			UIRoot.Instance.ShowTransition(inScene);
+		}
 		
 		/// <summary>
 		/// Locked features show a message instead of transitioning.
@@ -19,7 +29,7 @@ namespace Utility
 		{
 			if (Teacher.Office.TeacherOfficeCtrl.Instance.IsFuncUnlocked())
 			{
-				UIRoot.Instance.ShowTransition(() =>
+				ShowTransition(() =>
 				{
 					// Everything open is closed inside the transition, before the target screen
 					// opens, so it ends up the only screen.
@@ -37,7 +47,7 @@ namespace Utility
 		{
 			if (HangUpGame_Classroom_Ctrl.Instance.IsFuncUnlocked())
 			{
-				UIRoot.Instance.ShowTransition(() =>
+				ShowTransition(() =>
 				{
 					//最先
 					CloseAll();
@@ -52,7 +62,7 @@ namespace Utility
 
 		public static void GotoChooseLevel(System.Action onOpen = null)
 		{
-			UIRoot.Instance.ShowTransition(() =>
+			ShowTransition(() =>
 			{
 				//最先
 				CloseAll();
@@ -63,7 +73,7 @@ namespace Utility
 		
 		public static void GotoRiddle()
 		{
-			UIRoot.Instance.ShowTransition(() =>
+			ShowTransition(() =>
 			{
 				//最先
 				CloseAll();
@@ -73,7 +83,7 @@ namespace Utility
 		
 		public static void GotoEducate(System.Action onOpen = null)
 		{
-			UIRoot.Instance.ShowTransition(() =>
+			ShowTransition(() =>
 			{
 				// Unlike the other routes this opens on top without closing current windows.
 				GameViewManager.Instance.OpenWindow<GameView_Educate>(GameViewName.GameView_Educate);
