@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using AdNetwork;
 using Store;
 using UnityEngine;
@@ -152,16 +153,24 @@ public class ShopTests
     }
 
     [Fact]
-    public void SignatureCheckPopsUnReliableFromLevel1015()
+    public void SignatureCheckPopsUnReliableFromLevel1015AndNothingClosesIt()
     {
         using (var run = new PlayerRun())
         {
             Prepare(run.DataDir, 1014);
             var before = Classroom(run, "TapTap", "show PopWindowPanel");
             Prepare(run.DataDir, 1015);
-            var from = Classroom(run, "TapTap", "show PopWindowPanel");
+            // No close button; taps by point on the pop-up and on the mask beside it change nothing.
+            var closing = new[] { "tap Pop_UnReliable(Clone)/m_CloseButton", "tap 0 0", "tap 300 -500", "wait 3", "show UIRoot(Clone)" };
+            var classroom = Classroom(run, "TapTap", closing);
+            var level = run.Play(new[] { "wait 3", "tap clickStartRange", "wait 3", "tap 330 300", "wait 3" }.Concat(closing).ToArray());
             Assert.DoesNotContain("Pop_UnReliable", before);
-            Assert.Contains("Pop_UnReliable", After(from, "show PopWindowPanel"));
+            foreach (var output in new[] { classroom, level })
+            {
+                Assert.Contains("no active object Pop_UnReliable(Clone)/m_CloseButton", output);
+                Assert.Contains("Pop_UnReliable", After(output, "show UIRoot(Clone)"));
+            }
+            Assert.Contains("GameView_Riddle", After(level, "show UIRoot(Clone)"));
         }
     }
 }

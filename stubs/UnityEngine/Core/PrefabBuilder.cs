@@ -16,7 +16,7 @@
 //     "nested": { "target": "Child", "n": 1 },   // a [Serializable] class value: its fields, the same way
 //     "nestedList": [ { "target": "A" }, ... ],   // a list/array of [Serializable] class values, each the same way
 //     "target": "Child/Grandchild",       // a GameObject/Component field: path below this object ("" = itself),
-//                                         // or from the prefab's root when it starts with "/"
+//                                         // or from the prefab's root when it starts with "/"; null leaves it empty
 //     "slots": { "count": 4 },            // an array/list of GameObject/Component: 4 new children slots_0..slots_3
 //     "others": ["A", "B/C"]              // an array/list of GameObject/Component: these paths
 //   }
@@ -36,6 +36,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         private static readonly Assembly engine = typeof(Object).Assembly;
+        // The fields that a view leaves empty: no placeholder fills them.
+        private static readonly HashSet<(Component, FieldInfo)> leftEmpty = new HashSet<(Component, FieldInfo)>();
 
         internal static void Clear()
         {
@@ -88,7 +90,7 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 bool isTarget = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
                 // The engine's own fields of a game script's base (a Toggle's group) stay empty, as Unity leaves them.
-                if (!isTarget || f.DeclaringType.Assembly == engine || f.GetValue(owner) is Object existing && existing)
+                if (!isTarget || f.DeclaringType.Assembly == engine || f.GetValue(owner) is Object existing && existing || leftEmpty.Contains((owner, f)))
                 {
                     continue;
                 }
@@ -191,6 +193,10 @@ namespace UnityEngine
                     FieldInfo f = t.GetField(fieldName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f != null)
                     {
+                        if (value.ValueKind == JsonValueKind.Null)
+                        {
+                            leftEmpty.Add((c, f));
+                        }
                         f.SetValue(c, ViewValue(g, f, value, f.GetValue(c)));
                         return;
                     }
