@@ -36,8 +36,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         private static readonly Assembly engine = typeof(Object).Assembly;
-        // The fields that a view leaves empty: no placeholder fills them.
-        private static readonly HashSet<(Component, FieldInfo)> leftEmpty = new HashSet<(Component, FieldInfo)>();
 
         internal static void Clear()
         {
@@ -78,8 +76,8 @@ namespace UnityEngine
             return root;
         }
 
-        // A blank child for each null GameObject/Component field of one of the game's scripts.
-        private static void FillPlaceholders(Component owner, int depth)
+        // A blank child for each null GameObject/Component field of one of the game's scripts, but those a view leaves empty.
+        private static void FillPlaceholders(Component owner, int depth, ICollection<string> leftEmpty = null)
         {
             if (owner.GetType().Assembly == engine || depth >= 3)
             {
@@ -90,7 +88,7 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 bool isTarget = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
                 // The engine's own fields of a game script's base (a Toggle's group) stay empty, as Unity leaves them.
-                if (!isTarget || f.DeclaringType.Assembly == engine || f.GetValue(owner) is Object existing && existing || leftEmpty.Contains((owner, f)))
+                if (!isTarget || f.DeclaringType.Assembly == engine || f.GetValue(owner) is Object existing && existing || leftEmpty != null && leftEmpty.Contains(f.Name))
                 {
                     continue;
                 }
@@ -99,11 +97,11 @@ namespace UnityEngine
             }
         }
 
-        private static void FillAll(GameObject g, int depth)
+        private static void FillAll(GameObject g, int depth, ICollection<string> leftEmpty = null)
         {
             foreach (Component c in g.components.ToArray())
             {
-                FillPlaceholders(c, depth);
+                FillPlaceholders(c, depth, leftEmpty);
             }
         }
 
@@ -174,14 +172,19 @@ namespace UnityEngine
                     ApplyView(ChildNamed(g, n) ?? NewChild(g, n), c);
                 }
             }
+            var leftEmpty = new List<string>();
             if (spec.TryGetProperty("fields", out JsonElement fields))
             {
                 foreach (JsonProperty p in fields.EnumerateObject())
                 {
                     SetField(g, p.Name, p.Value);
+                    if (p.Value.ValueKind == JsonValueKind.Null)
+                    {
+                        leftEmpty.Add(p.Name);
+                    }
                 }
             }
-            FillAll(g, 0);
+            FillAll(g, 0, leftEmpty);
         }
 
         private static void SetField(GameObject g, string fieldName, JsonElement value)
@@ -193,10 +196,6 @@ namespace UnityEngine
                     FieldInfo f = t.GetField(fieldName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f != null)
                     {
-                        if (value.ValueKind == JsonValueKind.Null)
-                        {
-                            leftEmpty.Add((c, f));
-                        }
                         f.SetValue(c, ViewValue(g, f, value, f.GetValue(c)));
                         return;
                     }
