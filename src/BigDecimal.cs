@@ -171,11 +171,13 @@ public class BigDecimal
         BigInteger bigIntegerA = BigInteger.Parse(realA);
         BigInteger bigIntegerB = BigInteger.Parse(realB);
 
-        string result = (bigIntegerA * bigIntegerB).ToString();
+        BigInteger product = bigIntegerA * bigIntegerB;
+        string result = BigInteger.Abs(product).ToString();
 
         // The product of the scaled integers carries both operands' decimal places. Example: 1.5 *
         // 2.25 gives 15 * 225 = 3375 with 3 decimals, so "3.375".
-        return InsertFloatPoint(result, result.Length - subPointCountA - subPointCountB, subToInt);
+        string magnitude = InsertFloatPoint(result, result.Length - subPointCountA - subPointCountB, subToInt);
+        return (product.Sign < 0 && magnitude != "0" ? "-" : "") + magnitude;
     }
 
     /// <summary>
@@ -216,6 +218,10 @@ public class BigDecimal
         }
 
         result = result.TrimEnd('.'); //如果全为0,把小数点去掉
+        if (result.Length == 0)
+        {
+            result = "0";
+        }
         if (result[0] == '.')
         {
             result = result.Insert(0, "0");
@@ -561,10 +567,10 @@ public class BigDecimal
             }
             string intStr = trueMatch2.Groups[2].Value;
 
-            // This is the whole match length, sign included, minus ignoreLeftIntIndex. With 15
+            // This is the integer digit count, sign excluded, minus ignoreLeftIntIndex. With 15
             // from ToScientific, a 16-digit value gives 1, so level 0 and "aa". A 19-digit value
             // gives 4, so level 1 and "ab".
-            int intStrLength = Mathf.Max(0, trueMatch2.Value.Length - ignoreLeftIntIndex); //需要保留的长度
+            int intStrLength = Mathf.Max(0, intStr.Length - ignoreLeftIntIndex); //需要保留的长度
             int level = (intStrLength - 1) / 3;
             int modValue = intStrLength % 3; //有效数长度
             if (modValue == 0)
@@ -796,7 +802,7 @@ public class BigDecimal
     public static string Pow(float a, int ex)
     {
         int floatLength = 0;
-        string aStr = a.ToString();
+        string aStr = a.ToString(System.Globalization.CultureInfo.InvariantCulture);
         int index = aStr.IndexOf(".");
         if (index != -1) //去掉小数点
         {
@@ -807,7 +813,11 @@ public class BigDecimal
 
         var begin = BigInteger.Parse(aStr);
         var baseValue = BigInteger.Parse(aStr);
-        // Runs ex - 1 times, so an ex of 1 or less returns the base itself.
+        // Runs ex - 1 times, so an ex of 1 or a negative ex returns the base itself. An ex of 0 gives 1.
+        if (ex == 0)
+        {
+            begin = BigInteger.One;
+        }
         for (int i = 0; i < ex - 1; i++)
         {
             begin = begin * baseValue;

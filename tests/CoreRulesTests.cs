@@ -99,6 +99,16 @@ public class CoreRulesTests : IDisposable
         Assert.Equal("1.23M", BigDecimal.ToScientific("1234567"));
         Assert.Equal("12.34", BigDecimal.ToScientific("12.345"));
         Assert.Equal("1.23 aa", BigDecimal.ToScientific("1234567890123456"));
+        Assert.Equal("-1.23 aa", BigDecimal.ToScientific("-1234567890123456"));
+    }
+
+    [Fact]
+    public void BigDecimalProductsKeepTheSignAndZeroAndPowersStartAtOne()
+    {
+        Assert.Equal("-0.01", BigDecimal.Mul("-0.1", "0.1"));
+        Assert.Equal("0", BigDecimal.Mul("0.5", "0.5", true));
+        Assert.Equal("0", BigDecimal.Mul("1.5", "0", false));
+        Assert.Equal("1", BigDecimal.Pow(1.5f, 0));
     }
 
     [Fact]
