@@ -18,10 +18,17 @@ public class Classroom_NoticeGuide : GameBase
 		// Deactivating here also stops Update; the level-up listener can still run while inactive,
 		// but it only ever hides.
 		UpdateVisible();
-		// Listeners are added on awake and never removed.
+		// Listeners are added on awake and removed on destroy.
 		EventCentre.AddListener<PlayerHandle_ClassroomStartOverlapArgs>(GameEventType.PlayerHandle_ClassroomStartOverlap, PlayerHandle_ClassroomStartOverlap);
 		EventCentre.AddListener<GuideCompleteAllArgs>(GameEventType.GuideCompleteAll, OnGuideCompleteAll);
 		EventCentre.AddListener<OnItemLvUpArgs>(GameEventType.OnItemLvUp, OnItemLvUp);
+	}
+
+	protected override void OnGameObjectDestroy()
+	{
+		EventCentre.RemoveListener<PlayerHandle_ClassroomStartOverlapArgs>(GameEventType.PlayerHandle_ClassroomStartOverlap, PlayerHandle_ClassroomStartOverlap);
+		EventCentre.RemoveListener<GuideCompleteAllArgs>(GameEventType.GuideCompleteAll, OnGuideCompleteAll);
+		EventCentre.RemoveListener<OnItemLvUpArgs>(GameEventType.OnItemLvUp, OnItemLvUp);
 	}
     
 	void UpdateVisible()
