@@ -213,6 +213,10 @@ namespace DailyMission
             for (int i = 0; i < missionIDs.Count; i++)
             {
                 _TempMissionInfo = FindMissionClass(missionIDs[i]);
+                if (_TempMissionInfo == null)
+                {
+                    continue;
+                }
                 _ExcutingDailyMissions.Add(_TempMissionInfo);
                 _TempMissionInfo.Init();
             }
