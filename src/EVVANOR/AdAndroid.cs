@@ -381,7 +381,7 @@ namespace EVVANOR
                 AdmobAdMgr.ShowIntertertalAd();
                 return;
             }
-            if (UnityAdMgr.IsRewardAdLoadReady())
+            if (UnityAdMgr.IsInterstitialLoadReady())
             {
                 UnityAdMgr.ShowInterstitialAd();
                 return;
