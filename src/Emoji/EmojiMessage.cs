@@ -170,7 +170,10 @@ namespace Emoji
                 return;
             
             Print($"Destroy count = {obj.name}");
-            Destroy(obj);
+            if (Application.isPlaying)
+                Destroy(obj);
+            else
+                DestroyImmediate(obj);
         }
 
         /// <summary>

@@ -6,6 +6,12 @@ namespace UnityEngine
 {
     public static class Application
     {
+        // The start program only ever plays.
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.LinuxPlayer; }

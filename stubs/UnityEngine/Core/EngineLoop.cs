@@ -484,7 +484,7 @@ namespace UnityEngine
         }
 
         // OnDisable, then OnDestroy, for everything on the object (and below it); then it is gone.
-        private static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed)
             {

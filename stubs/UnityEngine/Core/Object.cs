@@ -84,6 +84,15 @@ namespace UnityEngine
             }
         }
 
+        // The object goes at once.
+        public static void DestroyImmediate(Object obj)
+        {
+            if (!ReferenceEquals(obj, null))
+            {
+                EngineLoop.DestroyNow(obj);
+            }
+        }
+
         // No scene is ever unloaded here, so every object already lives on.
         public static void DontDestroyOnLoad(Object target)
         {
