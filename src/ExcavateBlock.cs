@@ -121,14 +121,15 @@ public class ExcavateBlock : MonoBehaviour, IPointerClickHandler
     {
         bool HpZero = HP <= 0;
 
-        // The HpZero flag is only ever set to true here; ResetStatus relies on replaying the idle
-        // animation instead.
+        // The HpZero flag is set to true here and cleared again once HP is above zero, as after
+        // ResetStatus.
         if (HpZero)
         {
             _BlockAnimator.SetBool("HpZero", HpZero);
         }
         else
         {
+            _BlockAnimator.SetBool("HpZero", false);
             _BlockAnimator.SetBool("HpFull", HP >= MAXHP);
         }
     }
