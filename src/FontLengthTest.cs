@@ -27,6 +27,7 @@ public class FontLengthTest : MonoBehaviour
         // Width and underscore advance are read once in Start, so later resizes or font changes
         // are missed.
         _ContentWidth = _Text.GetComponent<RectTransform>().rect.width;
+        _UnderLine.font.RequestCharactersInTexture("_", _UnderLine.fontSize, _UnderLine.fontStyle);
         _UnderLine.font.GetCharacterInfo('_', out CharacterInfo info, _UnderLine.fontSize, _UnderLine.fontStyle);
         advanceUnderline = info.advance;
         Debug.Log(info.glyphHeight);

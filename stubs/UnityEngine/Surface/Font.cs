@@ -18,6 +18,11 @@ namespace UnityEngine
         // The font a new Text starts with, as Unity's built-in Arial.
         internal static readonly Font Default = new Font { name = "Arial" };
 
+        // Every glyph is always at hand here, so there is nothing to render first.
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+        {
+        }
+
         // A narrow (Latin) character is half the size wide, any other a full size wide.
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
