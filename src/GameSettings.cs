@@ -49,7 +49,7 @@ public class GameSettings : ILocalData
 			setting = new KeyPairValue_String(key.ToString(), "");
 			localSettings.Add(setting);
 		}
-		setting.value = value;
+		setting.value = value ?? "";
 	}
 
 
