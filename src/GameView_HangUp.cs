@@ -168,7 +168,9 @@ public class GameView_HangUp : GameViewBase
             if (ownData.IsUnlock && ownData.Level > 0)
             {
                 // Unlocked characters with a level above 0 take seats in dictionary order; if
-                // there are more of them than seats, the index goes past the end of the array.
+                // there are more of them than seats, the extra ones get no seat.
+                if (count >= _AllClassmateNode.Length)
+                    break;
                 _AllClassmateNode[count].ReplaceSkinByID(ownData.ID);
                 ++count;
             }

@@ -103,6 +103,19 @@ public class ClassroomTests
             // Finishing the classroom's guide fills every desk.
             Assert.InRange(Books(open, "show classmateAnchorNode"), 15, 20);
             Assert.Equal("60天", Text(open, "show learnDay", "learnDay"));
+
+            // Nine characters at a level, one more than the seats: the last gets no seat.
+            Prepare(run, play: s =>
+            {
+                for (var id = 1001; id <= 1009; id++)
+                {
+                    s.OwnCharacterState.GetCharacter(id.ToString()).IsUnlock = true;
+                    s.OwnCharacterState.GetCharacter(id.ToString()).Level = 1;
+                }
+            });
+            var crowded = Play(run, "show classmateAnchorNode");
+            Assert.DoesNotContain("Exception:", crowded);
+            Assert.Matches("student1\n    Render\n      peroson", Shown(crowded, "show classmateAnchorNode"));
         }
     }
 
