@@ -182,9 +182,9 @@ public class GameView_Riddle : GameViewBase
         index = Mathf.Clamp(index, 0, _curData.LevelCount - 1);
         if (index < 0) return;
 
-        // Text is looked up with the current progress rather than the clamped index, so both must
-        // agree for the clue to match the trigger.
-        var id = Singleton<LanguageManager>.Instance.GetText(_curData._RiddleTextConfigs[_currentPlayIndex].PlotID);
+        // Text is looked up with the clamped index, the same one used for the trigger, so the clue
+        // matches the trigger.
+        var id = Singleton<LanguageManager>.Instance.GetText(_curData._RiddleTextConfigs[index].PlotID);
         plotLabel.SetMessage($"{index + 1}.{id}");
         //播放剧情
         plotLabel.Play();
