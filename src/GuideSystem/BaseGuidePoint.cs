@@ -95,7 +95,7 @@ namespace GuideSystem
                 var canvas = target.gameObject.AddComponent<Canvas>();
                 _HightLightDic[target]._canvas = canvas;
 
-                if (_HightLightDic[target] == null)
+                if (canvas == null)
                 {
                     Debug.LogWarning("Add canvas for hight light guide failed ,please check");
                 }
