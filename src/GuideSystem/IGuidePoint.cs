@@ -132,7 +132,7 @@ namespace GuideSystem
                             // An overriding Canvas lifts the element above the guide mask by using
                             // the mask's highlight sorting order.
                             _HightLightDic[target]._canvas = target.gameObject.AddComponent<Canvas>();
-                            if (_HightLightDic[target] == null)
+                            if (_HightLightDic[target]._canvas == null)
                             {
                                 Debug.LogWarning("Add canvas for hight light guide failed ,please check");
                             }
