@@ -188,7 +188,7 @@ namespace HangupGame
 
         public void UpdateTimer()
         {
-            if (!_Inited)
+            if (!_Inited || !_IsActive || _MaxCD <= 0)
             {
                 return;
             }
