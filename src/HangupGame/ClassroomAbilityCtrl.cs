@@ -119,7 +119,7 @@ namespace HangupGame
             float reduce = GetLvUpConsumeReduceMul();
             if (reduce < 1.0f)
             {
-                consume = BigDecimal.Mul(consume, reduce.ToString(), false);
+                consume = BigDecimal.Mul(consume, reduce.ToString(System.Globalization.CultureInfo.InvariantCulture), false);
             }
 
             return consume;
