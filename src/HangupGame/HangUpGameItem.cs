@@ -171,6 +171,7 @@ namespace HangupGame
                     UIRoot.Instance.ShowMessageCenter("需要提升教师职称才能继续升级");
                     return;
                 }
+                times = Mathf.Min(times, limit - currentLv);
             }
 
             int lvUpTimes = 0;
