@@ -85,11 +85,11 @@ public class HttpRequestManager : MonoBehaviour
                     finishCallBack(result);
                 }
             }
-            // There is no retry limit or delay. A server that stays down is requested again on the
-            // very next attempt.
+            // A failed request is retried once, with no delay. A server that stays down is requested
+            // only one more time.
             if (FailedRequest)
             {
-                Request<T>(url, finishCallBack, FailedDefaultInit, FailedRequest);
+                Request<T>(url, finishCallBack, FailedDefaultInit, false);
             }
             yield break;
         }
