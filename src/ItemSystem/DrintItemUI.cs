@@ -38,7 +38,7 @@ namespace ItemSystem
             // it up again.
             _Data = Singleton<UseableItemsCtrl>.Instance.FindData(itemID);
 
-            // The listeners are added once and never removed here, and any add or use event
+            // The listeners are added once and removed in OnDestroy, and any add or use event
             // triggers a refresh, not only this item's.
             EventCentre.AddListener<OnAddItemArgs>(GameEventType.OnAddItem, OnAddItem);
             EventCentre.AddListener<OnUseItemSucArgs>(GameEventType.OnUseItemSuc, OnUseItemSuc);
@@ -72,6 +72,17 @@ namespace ItemSystem
                 _RenderNode.gameObject.SetActive(true);
                 _NumberText.text = string.Format("x{0}", _Data.Count);
             }
+        }
+
+        private void OnDestroy()
+        {
+            if (!_Inited)
+            {
+                return;
+            }
+
+            EventCentre.RemoveListener<OnAddItemArgs>(GameEventType.OnAddItem, OnAddItem);
+            EventCentre.RemoveListener<OnUseItemSucArgs>(GameEventType.OnUseItemSuc, OnUseItemSuc);
         }
 
         private void OnAddItem(OnAddItemArgs args)
