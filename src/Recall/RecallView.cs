@@ -26,8 +26,8 @@ namespace Recall {
 
             _HeadIcon.sprite = RecallCtrl.Instance.GetHeadIcon(config.SpeakerNameID);
             _Name.text = charConfig.Name.ToLanguage(); 
-            // The content ID is shown without going through ToLanguage, unlike the name.
-            _DialogueContent.text = config.DialogueContentID;
+            // The content ID goes through ToLanguage, like the name.
+            _DialogueContent.text = config.DialogueContentID.ToLanguage();
             if (config.IsLeft() == false) { 
                 SetRightStyle();
             }
