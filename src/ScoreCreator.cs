@@ -4,7 +4,7 @@ public class ScoreCreator
 {
     public ScoreSimulate simulate { get; private set; }
 
-    private float bonusMult;
+    private float bonusMult = 1f;
 
     public ScoreCreator()
     {
