@@ -45,6 +45,11 @@ namespace Teacher
             EventCentre.AddListener<OnGetPreparePointBonusArgs>(GameEventType.OnGetPreparePointBonus, OnGetPreparePointBonus);
         }
 
+        private void OnDestroy()
+        {
+            EventCentre.RemoveListener<OnGetPreparePointBonusArgs>(GameEventType.OnGetPreparePointBonus, OnGetPreparePointBonus);
+        }
+
         private void OnGetPreparePointBonus(OnGetPreparePointBonusArgs args)
         {
             if (args._TeacherID != _TeacherID)
