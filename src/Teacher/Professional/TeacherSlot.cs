@@ -106,8 +106,8 @@ namespace Teacher.Professional
                 }
             }
             _LineBg.gameObject.SetActive(false);
-            // With teacher 1001 and a null _State this line throws.
-            if (_State.Lv == 0)
+            // With teacher 1001 and a null _State the level-0 view is shown.
+            if (_State == null || _State.Lv == 0)
             {
                 _R_Lv0.SetData(this);
                 return;
