@@ -185,9 +185,8 @@ namespace Teacher
             foreach (var item in teacherIDs)
             {
                 data = FindConfig(item);
-                // FindConfig may return null for a roster ID; data is dereferenced here before the
-                // later null check.
-                if (data._UnlockType == TeacherUnlockType.Level)
+                // FindConfig may return null for a roster ID; such an ID is skipped here.
+                if (data != null && data._UnlockType == TeacherUnlockType.Level)
                 {
                     int unlockLv = data.UnlockValue_Int;
                     string lvID = (unlockLv + 1000).ToString();
