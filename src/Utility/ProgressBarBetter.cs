@@ -105,6 +105,7 @@ namespace Utility
             // complete don't call it again.
             if (_CompleteCondition?.Invoke() ?? false)
             {
+                UpdateBar();
                 if (_State != ProgressBarState.Complete)
                 {
                     _State = ProgressBarState.Complete;
