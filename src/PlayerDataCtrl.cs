@@ -375,7 +375,7 @@ public class PlayerDataCtrl : BaseCtrl<PlayerDataCtrl>
         // The character bonus is a percentage: 25 becomes a 0.25 factor, so a base of 400 returns
         // 400 + 100 = 500.
         var haozhiBonusFactor = haozhiAddBouns * 0.01f;
-        string haozhiResult = BigDecimal.Mul(AvgBonusAddPerMinute, haozhiBonusFactor.ToString());//离线好知加成的量
+        string haozhiResult = BigDecimal.Mul(AvgBonusAddPerMinute, haozhiBonusFactor.ToString(System.Globalization.CultureInfo.InvariantCulture));//离线好知加成的量
         return BigDecimal.Add(AvgBonusAddPerMinute, haozhiResult);//总收益
     }
 

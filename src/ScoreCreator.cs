@@ -32,7 +32,7 @@ public class ScoreCreator
         // The character bonus is a percent: 25 gives a multiplier of 1.25.
         Singleton<Character.CharacterCtrl>.Instance.GetCharacterBonus(1013, out float ret, 0);
         var mult = 1 + ret * 0.01f;
-        var Bonusvalue = (this.bonusMult * mult).ToString();
+        var Bonusvalue = (this.bonusMult * mult).ToString(System.Globalization.CultureInfo.InvariantCulture);
         var str2 = this.simulate.FinalBonus();
         // Multiplies as decimal strings so large rewards do not overflow a float.
         var ret2 = BigDecimal.Mul(Bonusvalue, str2, false);

@@ -166,7 +166,7 @@ public class ScoreSimulate : IScoreSimulate
         // string.
         if (string.IsNullOrEmpty(_finalBonus))
         {
-            _finalBonus = BigDecimal.Mul(_basictBonus, _bonusMultBase.ToString(), false);
+            _finalBonus = BigDecimal.Mul(_basictBonus, _bonusMultBase.ToString(System.Globalization.CultureInfo.InvariantCulture), false);
         }
         return _finalBonus;
     }

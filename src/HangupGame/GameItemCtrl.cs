@@ -103,7 +103,7 @@ namespace HangupGame
             if (reduce < 1)
             {
                 // Multiplied only when a reduction applies, skipping work at a factor of 1.
-                mul = BigDecimal.Mul(mul, reduce.ToString(), false);
+                mul = BigDecimal.Mul(mul, reduce.ToString(System.Globalization.CultureInfo.InvariantCulture), false);
             }
             return mul;
         }
