@@ -28,12 +28,16 @@ namespace Excavate
         /// </summary>
         public List<Vector2> _SlotsOver { get; private set; }
         /// <summary>
-        /// Registered in Awake and never removed here, so every treasure hears every pickup and
+        /// Registered in Awake and removed on destroy, so every treasure hears every pickup and
         /// filters by identity.
         /// </summary>
         protected virtual void Awake()
         {
             EventCentre.AddListener<ExcavateGetTreasureArgs>(GameEventType.ExcavateGetTreasure, ExcavateGetTreasure);
+        }
+        private void OnDestroy()
+        {
+            EventCentre.RemoveListener<ExcavateGetTreasureArgs>(GameEventType.ExcavateGetTreasure, ExcavateGetTreasure);
         }
         public void SetData(string id)
         {
