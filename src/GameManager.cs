@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour
 
 
         // Manager
-        Instantiate((GameObject)MonoSingleton<AssetBundleManager>.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "UIRoot"), transform);
+        Instantiate(MonoSingleton<AssetBundleManager>.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "UIRoot"), transform);
         UIRoot.Instance.Init();
         WindowManager.Instance.Init();
         MonoSingleton<GameViewManager>.Instance.Init();

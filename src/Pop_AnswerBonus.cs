@@ -192,7 +192,7 @@ public class Pop_AnswerBonus : PopWindowBase
         // Zero or empty totals get no cell, so only earned reward types are listed.
         if (string.IsNullOrEmpty(bonusValue) || bonusValue == "0")
             return;
-        GameObject bonusObject = GameObject.Instantiate(this._ShowItemSample.gameObject) as GameObject;
+        GameObject bonusObject = GameObject.Instantiate(this._ShowItemSample.gameObject);
         bonusObject.transform.SetParent(this._ShowItemSample.parent, false);
         DisplayChildSwitchTool icon = bonusObject.transform.Find("icon").GetComponent<DisplayChildSwitchTool>();
         Text info = bonusObject.transform.Find("info").GetComponent<Text>();

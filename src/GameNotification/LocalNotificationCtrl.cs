@@ -171,7 +171,7 @@ namespace GameNotification {
             // delay is 7200 - 3000 = 4200 s.
             var next = (limit * 60) - (int)outSec;
             if (next > 0) {
-                SendNotification((int)next);
+                SendNotification(next);
             }
         }
     }

@@ -309,7 +309,7 @@ namespace Teacher
             {
                 return defaultCD;
             }
-            return (int)conf.LevelUpCD.ToInt(defaultCD);
+            return conf.LevelUpCD.ToInt(defaultCD);
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace Teacher
         public int GetTimeMachineCDTotal()
         {
             // Time machine cooldown: 8 hours = 28800 seconds.
-            return (int)(8 *60 * 60);
+            return 8 *60 * 60;
         }
 
         public bool CheckTimeMachineCDFinish(out int cd)
