@@ -307,7 +307,7 @@ public class BigDecimal
             return "";
         }
 
-        Stack<char> t0 = new Stack<char>();
+        Stack<char> digits = new Stack<char>();
         bool over = false;
         for (int i = strA.Length - 1; i >= 0; i--)
         {
@@ -315,17 +315,17 @@ public class BigDecimal
             // to 19.
             int c = strA[i] + strB[i] - 0x60 + (over ? 1 : 0);
             over = c >= 10;
-            t0.Push((char)(c % 10 + 0x30));
+            digits.Push((char)(c % 10 + 0x30));
         }
         // A carry left after the top column adds a new leading digit.
         if (over)
         {
-            t0.Push('1');
+            digits.Push('1');
         }
         StringBuilder s = new StringBuilder();
         // Enumerating a Stack yields the last pushed item first, so the most significant digit
         // comes out first. Example: 1250 + 0375 gives "1625", then "16.25".
-        foreach (var i in t0)
+        foreach (var i in digits)
         {
             s.Append(i);
         }
@@ -353,7 +353,7 @@ public class BigDecimal
         x1s = null;
         x2s = null;
         s = null;
-        t0 = null;
+        digits = null;
         strA = null;
         strB = null;
         x1f = null;
@@ -446,25 +446,25 @@ public class BigDecimal
                 break;
             }
         }
-        Stack<int> t1 = new Stack<int>();
-        bool t3 = false;
-        int t2;
+        Stack<int> digits = new Stack<int>();
+        bool borrow = false;
+        int digit;
         for (int i = strA.Length - 1; i >= 0; i--)
         {
             // The ASCII offsets cancel in the difference. A negative column borrows 1 from the
             // next one.
-            t2 = strA[i] - strB[i] - (t3 ? 1 : 0);
-            t3 = t2 < 0;
-            if (t2 < 0)
+            digit = strA[i] - strB[i] - (borrow ? 1 : 0);
+            borrow = digit < 0;
+            if (digit < 0)
             {
-                t2 += 10;
+                digit += 10;
             }
-            t1.Push(t2);
+            digits.Push(digit);
         }
         StringBuilder s = new StringBuilder();
-        while (t1.Count > 0)
+        while (digits.Count > 0)
         {
-            s.Append(t1.Pop());
+            s.Append(digits.Pop());
         }
 
         //剪掉无意义的0
@@ -507,7 +507,7 @@ public class BigDecimal
         x2f = null;
         strA = null;
         strB = null;
-        t1 = null;
+        digits = null;
         s = null;
         return resultSt;
     }
