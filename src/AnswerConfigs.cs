@@ -92,12 +92,12 @@ public class AnswerConfig : ISerializationCallbackReceiver
     /// </summary>
     public string GetBonusValue()
     {
-        if (BonusType == 2)
+        if (BonusType == (int)AnswerBonusType.LearnPoint)
         {
-            string s1 = Singleton<HangupGame.ClassroomAbilityCtrl>.Instance.GetItemLvUpConsume(1004);
+            string itemCost = Singleton<HangupGame.ClassroomAbilityCtrl>.Instance.GetItemLvUpConsume(1004);
             int studentsCount = Singleton<PlayerDataCtrl>.Instance._PlayerData.studentTotal.Count;
 
-            string formulaStr = BonusValue.Replace("A", s1).Replace("B", studentsCount.ToString());
+            string formulaStr = BonusValue.Replace("A", itemCost).Replace("B", studentsCount.ToString());
 
             RPN rPN = new RPN();
             if (rPN.Parse(formulaStr))

@@ -129,10 +129,10 @@ public class ChooseLevel_PageItemRender : DynamicInfinityItem
             }
 
             // 检查本关的通关角色
-            var try1 = Singleton<Character.CharacterCtrl>.Instance.CheckLevel(levelID.ToString());
-            if (try1 != null)
+            var character = Singleton<Character.CharacterCtrl>.Instance.CheckLevel(levelID.ToString());
+            if (character != null)
             {
-                curRenderLevel.ChangeCharacterIcon(try1.ID);
+                curRenderLevel.ChangeCharacterIcon(character.ID);
             }
 
             // 解锁学科老师
