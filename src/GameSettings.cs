@@ -29,8 +29,7 @@ public class GameSettings : ILocalData
 	KeyPairValue_String GetSetting(string key)
 	{
 		// Keys are stored as enum names, so string and enum overloads share entries.
-		string strKey = key.ToString();
-		return localSettings.FirstOrDefault(x => x.key == strKey);
+		return localSettings.FirstOrDefault(x => x.key == key);
 	}
 
 	public void Set(GameSettingType key, string value)
@@ -46,7 +45,7 @@ public class GameSettings : ILocalData
 		var setting = GetSetting(key);
 		if (setting == null)
 		{
-			setting = new KeyPairValue_String(key.ToString(), "");
+			setting = new KeyPairValue_String(key, "");
 			localSettings.Add(setting);
 		}
 		setting.value = value ?? "";
