@@ -37,16 +37,7 @@ public class AnswerGameTests
             LocalDataManager.Save(player);
             PlayState play = null;
             LocalDataManager.Load<PlayState>(data => play = data);
-            for (var id = 1001; id <= 1003; id++)
-            {
-                play.PlayRiddleStates.Get(id).IsUnlock = true;
-                play.PlayRiddleStates.Get(id).ClearCount = id <= 1002 ? 1 : 0;
-                var character = id <= 1002 ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
-                if (character != null)
-                {
-                    play.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
-                }
-            }
+            ClearLevels(play, 1002);
             state?.Invoke(play);
             LocalDataManager.Save(play);
             Sign.SignDataRecord sign = null;

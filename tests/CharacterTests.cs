@@ -237,17 +237,7 @@ public class CharacterTests
             });
             Edit<PlayState>(data =>
             {
-                for (var id = 1001; id <= lastCleared + 1; id++)
-                {
-                    data.PlayRiddleStates.Get(id).IsUnlock = true;
-                    data.PlayRiddleStates.Get(id).ClearCount = id <= lastCleared ? 1 : 0;
-                    var character = id <= lastCleared ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
-                    if (character != null)
-                    {
-                        data.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
-                        data.OwnCharacterState.GetCharacter(character.ID).Level = 0;
-                    }
-                }
+                ClearLevels(data, lastCleared, character => character.Level = 0);
                 play?.Invoke(data);
             });
             Edit<Sign.SignDataRecord>(data => data._SignData.Add(new Sign.SignData { _SignTimeStampSecond = Now() }));

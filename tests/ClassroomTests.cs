@@ -28,17 +28,7 @@ public class ClassroomTests
             });
             Edit<PlayState>(data =>
             {
-                for (var id = 1001; id <= lastCleared + 1; id++)
-                {
-                    data.PlayRiddleStates.Get(id).IsUnlock = true;
-                    data.PlayRiddleStates.Get(id).ClearCount = id <= lastCleared ? 1 : 0;
-                    // A cleared level's character is already met, so its unlock pop-up is not pending.
-                    var character = id <= lastCleared ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
-                    if (character != null)
-                    {
-                        data.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
-                    }
-                }
+                ClearLevels(data, lastCleared);
                 play?.Invoke(data);
             });
             Edit<DailyDatas>(data => daily?.Invoke(data));

@@ -248,16 +248,7 @@ public class ExcavateTests
         {
             var data = LocalDataCtrl.Instance;
             var now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            for (var id = 1001; id <= 1013; id++)
-            {
-                data._PlayState.PlayRiddleStates.Get(id).IsUnlock = true;
-                data._PlayState.PlayRiddleStates.Get(id).ClearCount = id <= 1012 ? 1 : 0;
-                var character = id <= 1012 ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
-                if (character != null)
-                {
-                    data._PlayState.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
-                }
-            }
+            ClearLevels(data._PlayState, 1012);
             foreach (var teacher in teachers.Split(' ').Select(x => x.Split(':')))
             {
                 TeacherCharacterCtrl.Instance.FindState(teacher[0]).Lv = int.Parse(teacher[1]);

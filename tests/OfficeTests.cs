@@ -286,16 +286,10 @@ public class OfficeTests
         {
             var now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             var data = LocalDataCtrl.Instance;
+            ClearLevels(data._PlayState, lastCleared);
             for (var id = 1001; id <= lastCleared + 1; id++)
             {
-                data._PlayState.PlayRiddleStates.Get(id).IsUnlock = true;
-                data._PlayState.PlayRiddleStates.Get(id).ClearCount = id <= lastCleared ? 1 : 0;
                 data._PlayState.PlayRiddleStates.Get(id).HasGetFreeHP = id <= lastCleared;
-                var character = id <= lastCleared ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
-                if (character != null)
-                {
-                    data._PlayState.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
-                }
             }
             foreach (var teacher in teachers.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
             {

@@ -227,6 +227,25 @@ public sealed class PlayerRun : IDisposable
         LocalDataManager.Save(data);
     }
 
+    /// <summary>
+    /// Opens levels 1001 to lastCleared + 1 and clears all but the last. Each cleared level's
+    /// character is met (unlocked), so its unlock pop-up is not pending, and handed to met.
+    /// </summary>
+    public static void ClearLevels(PlayState play, int lastCleared, Action<Character.OwnCharacterData> met = null)
+    {
+        for (var id = 1001; id <= lastCleared + 1; id++)
+        {
+            play.PlayRiddleStates.Get(id).IsUnlock = true;
+            play.PlayRiddleStates.Get(id).ClearCount = id <= lastCleared ? 1 : 0;
+            var character = id <= lastCleared ? Character.CharacterCtrl.Instance.CheckLevel(id.ToString()) : null;
+            if (character != null)
+            {
+                play.OwnCharacterState.GetCharacter(character.ID).IsUnlock = true;
+                met?.Invoke(play.OwnCharacterState.GetCharacter(character.ID));
+            }
+        }
+    }
+
     public void Dispose()
     {
         StopServer();
