@@ -59,7 +59,7 @@ public class Pop_LocalNotification : PopWindowBase
     private void InitiativeClosePop()
     {
         Close();
-        // Set after Close, so the broadcast in OnClose sends this flag as false.
+        // Close only starts the shrink and OnClose broadcasts when it ends, so this flag is sent.
         _Args.popInitiativeClose = true;
     }
 

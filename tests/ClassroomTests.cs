@@ -215,6 +215,11 @@ public class ClassroomTests
             Assert.Contains("_ShownIsOn", Shown(output, "show SchoolMasterButton"));
             Assert.Contains("_Animator", Shown(output, "show SchoolMasterAnim"));
 
+            // Work ends 5 s in and an ad starts it again while the figure walks off: it comes back.
+            Prepare(run, play: s => s.SchoolMasterState._TotalCountDown = 12);
+            var again = Play(run, "wait 5.3", "tap SchoolMasterButton/_ButtonTrigger", "wait 1", "tap _RewardButton", "wait 3", "show SchoolMasterAnim");
+            Assert.Contains("_Animator", Shown(again, "show SchoolMasterAnim"));
+
             Prepare(run, play: s => s.SchoolMasterState._TotalCountDown = 3400);
             var limited = Play(run, "tap SchoolMasterButton/_ButtonTrigger", "wait 1", "tap _RewardButton", "wait 0.2", "show _UIHints", "show PopWindowPanel");
             Assert.Contains("校长巡视时间已达上限", Shown(limited, "show _UIHints"));

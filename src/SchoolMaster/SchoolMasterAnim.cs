@@ -36,6 +36,13 @@ namespace SchoolMaster
             CheckEnable();
         }
 
+        void OnDestroy()
+        {
+            EventCentre.RemoveListener<SchoolMasterWorkStartArgs>(GameEventType.SchoolMasterWorkStart, SchoolMasterWorkStart);
+            EventCentre.RemoveListener<SchoolMasterWorkEndArgs>(GameEventType.SchoolMasterWorkEnd, SchoolMasterWorkEnd);
+            EventCentre.RemoveListener<OnSchoolMasterEternalActiveToggleArgs>(GameEventType.OnSchoolMasterEternalActiveToggle, OnSchoolMasterEternalActiveToggle);
+        }
+
         void OnSchoolMasterEternalActiveToggle(OnSchoolMasterEternalActiveToggleArgs args)
         {
 
@@ -87,7 +94,10 @@ namespace SchoolMaster
             // and idle.
             _ScMtState = SchoolMasterAnim_MoveDirection.Active;
 
-            CoroutineManager.Instance.RemoveCoroutine("SchoolMasterAnim_IPatrolExit");
+            // An exit left from before this start is dropped while work is on; one for an end
+            // event that came meanwhile plays.
+            if (Singleton<SchoolMasterCtrl>.Instance.StillWork)
+                CoroutineManager.Instance.RemoveCoroutine("SchoolMasterAnim_IPatrolExit");
         }
         public void FinishPatrol()
         {
@@ -105,9 +115,11 @@ namespace SchoolMaster
             PlayAnim("RunAway");
             yield return _MainMoveAnchor.transform.DOMoveX(_ExitAnchor.position.x, _ExitDuration).WaitForCompletion();
             ToggleVisible(false);
-            // Hide releases the WaitWhile in any IPatrolStart that is queued behind this exit.
+            // Hide releases the WaitWhile in any IPatrolStart that is queued behind this exit; the
+            // start is dropped only when work has ended again.
             _ScMtState = SchoolMasterAnim_MoveDirection.Hide;
-            CoroutineManager.Instance.RemoveCoroutine("SchoolMasterAnim_IPatrolStart");
+            if (!Singleton<SchoolMasterCtrl>.Instance.StillWork)
+                CoroutineManager.Instance.RemoveCoroutine("SchoolMasterAnim_IPatrolStart");
         }
         void PlayAnim(string stateName)
         {
